@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum ControlType {
+    None,
+    Up,
+    Left,
+    Right,
+    Down,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum DinosaurSize {
+    XLarge,
+    Large,
+    Middle,
+    Small,
+}

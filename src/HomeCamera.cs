@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class HomeCamera : Singleton<HomeCamera> {
+
+    private Quaternion _initRotation;
+
+    public float MaxAngle = 15.0f;
+
+    public float Speed = 15.0f;
+
+    private float _angle = 0.0f;
+
+    private void Awake()
+    {
+        _initRotation = this.transform.localRotation;
+    }
+	
+	void Update ()
+    {
+        // Device tilt along x scaled by MaxAngle gives the target yaw, so x = 0.5 with MaxAngle 15
+        // aims at 7.5 degrees and the current angle eases toward it frame by frame.
+        _angle = Mathf.Lerp(_angle, Input.acceleration.x * MaxAngle, Time.deltaTime);
+
+        Quaternion rotation = this.transform.localRotation;
+
+        // Only the y angle changes each frame; the quaternion's x and z fields, which are not
+        // Euler angles, fill the other two axes.
+        this.transform.localRotation = Quaternion.Euler(rotation.x, _angle, rotation.z);
+    }
+}

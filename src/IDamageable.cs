@@ -1,0 +1,6 @@
+/// <summary>
+/// Implemented by anything an obstacle or hit can damage.
+/// </summary>
+public interface IDamageable {
+    void Damage();
+}

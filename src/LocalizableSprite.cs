@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[RequireComponent(typeof(UISprite))]
+public class LocalizableSprite : MonoBehaviour {
+
+	void Start ()
+    {
+        GetComponent<UISprite>().MakePixelPerfect();
+    }
+}

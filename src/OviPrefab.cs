@@ -1,0 +1,67 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Forwards contact with either egg trigger as one event. There is no once-only guard, so every
+/// contact is reported.
+/// </summary>
+public class OviPrefab : MonoBehaviour {
+
+    public delegate void EggTriggerEvent(Collider other);
+
+    public event EggTriggerEvent OnEggTriggerEvent;
+
+    public Animator Animator;
+
+    private bool _inited;
+    public Transform Egg;
+    public GameObject LeftEgg;
+    public GameObject RightEgg;
+    public AudioSource AudioSource;
+
+    void OnEnable() {
+        if (!_inited) {
+            Init();
+        }
+    }
+
+    /// <summary>
+    /// Runs once on the first enable, so triggers are not added twice when the object is reused.
+    /// </summary>
+    void Init() {
+        _inited = true;
+        Animator = transform.GetComponentInChildren<Animator>();
+
+        Egg = transform.FindChild("ovi/egg_grp");
+        if (Egg == null) {
+            Debug.LogException(new Exception(name + ": Egg не найден."));
+        }
+
+        // Calling .gameObject on a missing child throws before the null check, so that check never
+        // sees null.
+        LeftEgg = transform.FindChild("left_egg").gameObject;
+        if (LeftEgg != null) {
+            var triggerObject = LeftEgg.AddComponent<TriggerObject>();
+            triggerObject.OnTriggerEvent += OnTriggerEvent;
+        } else {
+            Debug.LogException(new Exception(name + ": LeftEgg не найден."));
+        }
+
+        RightEgg = transform.FindChild("right_egg").gameObject;
+        if (RightEgg != null) {
+            var triggerObject = RightEgg.AddComponent<TriggerObject>();
+            triggerObject.OnTriggerEvent += OnTriggerEvent;
+        } else {
+            Debug.LogException(new Exception(name + ": RightEgg не найден."));
+        }
+    }
+
+    /// <summary>
+    /// Both eggs share this handler, and the trigger argument is not passed on.
+    /// </summary>
+    void OnTriggerEvent(Collider other,GameObject trigger) {
+        if (OnEggTriggerEvent != null) {
+            OnEggTriggerEvent(other);
+        }
+    }
+}
