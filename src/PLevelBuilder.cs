@@ -477,6 +477,7 @@ public class PLevelBuilder : Singleton<PLevelBuilder>
 		for (var j = 0; j < locationTypes.Length; j++) {
 			var pos = (PLocationType)locationTypes.GetValue(j);
 			var poolSegments = this.GetPoolSegments(pos);
+			if (poolSegments == null) continue; // no pool for this location (Bonus)
 			for (var i = 0; i < segmentTypes.Length; i++) {
 				var pst = (PSegmentType)segmentTypes.GetValue(i);
 				poolSegments[pst] = new List<GameObject>();
@@ -655,6 +656,7 @@ public class PLevelBuilder : Singleton<PLevelBuilder>
 		for (var j = 0; j < locationTypes.Length; j++) {
 			var pos = (PLocationType)locationTypes.GetValue(j);
 			var poolSegments = this.GetObstaclesPool(pos);
+			if (poolSegments == null) continue; // no pool for this location (Bonus)
 			for (var i = 0; i < obstacleTypes.Length; i++) {
 				var pst = (PObstacleType)obstacleTypes.GetValue(i);
 				poolSegments[pst] = new List<GameObject>();

@@ -4,5 +4,6 @@
 public enum PLocationType {
 	Jungle,
 	Cave,
-	Canyon
+	Canyon,
+	Bonus
 }

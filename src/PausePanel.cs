@@ -41,12 +41,14 @@ public class PausePanel : MonoBehaviour
 
     public void ChangeMusic()
     {
-        print("ChangeMusic: " + UIToggle.current.value);
+        CurrentUser.IsMusic = UIToggle.current.value;
+        Messenger.Broadcast(AppEvent.ChangeMusic);
     }
 
     public void ChangeEffects()
     {
-        print("ChangeEffects: " + UIToggle.current.value);
+        CurrentUser.IsSound = UIToggle.current.value;
+        Messenger.Broadcast(AppEvent.ChangeSound);
     }
 
 

@@ -1,0 +1,57 @@
+// Stand-in for the MiniJSON decoder (Utils.MiniJSON.jsonDecode), built on System.Text.Json.
+using System.Collections;
+using System.Text.Json;
+
+namespace Utils
+{
+	public class MiniJSON
+	{
+		// Objects -> Hashtable, arrays -> ArrayList, strings, numbers as double, bool, null; null for bad text.
+		public static object jsonDecode(string json)
+		{
+			if (json == null) return null;
+			try
+			{
+				using (JsonDocument doc = JsonDocument.Parse(json.TrimStart('\uFEFF')))
+				{
+					return Convert(doc.RootElement);
+				}
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
+		}
+
+		static object Convert(JsonElement e)
+		{
+			switch (e.ValueKind)
+			{
+				case JsonValueKind.Object:
+					Hashtable table = new Hashtable();
+					foreach (JsonProperty p in e.EnumerateObject())
+					{
+						table[p.Name] = Convert(p.Value);
+					}
+					return table;
+				case JsonValueKind.Array:
+					ArrayList list = new ArrayList();
+					foreach (JsonElement item in e.EnumerateArray())
+					{
+						list.Add(Convert(item));
+					}
+					return list;
+				case JsonValueKind.String:
+					return e.GetString();
+				case JsonValueKind.Number:
+					return e.GetDouble();
+				case JsonValueKind.True:
+					return true;
+				case JsonValueKind.False:
+					return false;
+				default:
+					return null;
+			}
+		}
+	}
+}

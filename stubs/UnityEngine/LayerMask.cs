@@ -1,0 +1,19 @@
+// Stand-in for the Unity engine's LayerMask (the engine's built-in layers only).
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        public static int NameToLayer(string layerName)
+        {
+            switch (layerName)
+            {
+                case "Default": return 0;
+                case "TransparentFX": return 1;
+                case "Ignore Raycast": return 2;
+                case "Water": return 4;
+                case "UI": return 5;
+                default: return -1;
+            }
+        }
+    }
+}
