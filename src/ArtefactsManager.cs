@@ -30,9 +30,9 @@ public class ArtefactsManager : Singleton<ArtefactsManager>
 	_artefactTypes = (ArtefactType[])Enum.GetValues (typeof(ArtefactType));
 
 	_availableArtefacts = new List<string> ();
-	_collectedArtefacts = new List<string> ();
+	_collectedArtefacts = new List<string> (CurrentUser.CollectedArtefacts);
 
-	// The collected list is still empty at this point, so every type starts out available.
+	// Every type not collected yet is available.
 	for (int i = 0; i < _artefactTypes.Length; i++) {
 	    string artefactType = (string)_artefactTypes [i].ToString ();
 	    if (_collectedArtefacts.IndexOf (artefactType) == -1) {
@@ -100,10 +100,11 @@ public class ArtefactsManager : Singleton<ArtefactsManager>
 	ArtefactType currType = _lastArtefactType;
 
 	// Redraws until the pick differs from the previous one, so the same artefact is not offered
-	// twice in a row.
+	// twice in a row, unless it is the last one left.
 	while (currType == _lastArtefactType) {
 
 	    currType = (ArtefactType)Enum.Parse (typeof(ArtefactType), _availableArtefacts [UnityEngine.Random.Range (0, _availableArtefacts.Count)]);
+	    if (_availableArtefacts.Count == 1) break;
 	}
 	print ("currType " + currType);
 
