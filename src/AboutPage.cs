@@ -16,7 +16,7 @@ public class AboutPage : MainPageBase
 	{
 	}
 
-	void Start()
+	void Awake()
 	{
 		TextLabel.text = LangStringsManager.GetString(LangStringNames.about_text);
 		UIEventListener.Get(FeedbackButon).onPress += OnFeedbackPress;

@@ -48,6 +48,7 @@ public class PObstacle : MonoBehaviour {
         }
 
         if (IsDinosaurObstacles) {
+            CreateColliders();
             GetGameObjectFromPool();
         }
 

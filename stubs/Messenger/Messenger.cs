@@ -5,14 +5,6 @@ using UnityEngine;
 
 public static class Messenger
 {
-	// A broadcast whose argument shape does not match a listener of its key.
-	public class BroadcastException : Exception
-	{
-		public BroadcastException(string msg) : base(msg)
-		{
-		}
-	}
-
 	static readonly Dictionary<string, List<Delegate>> listeners = new Dictionary<string, List<Delegate>>();
 
 	static Messenger()
@@ -40,7 +32,8 @@ public static class Messenger
 		Add(eventType, handler);
 	}
 
-	// The listeners of the key, checked all to be of type D before any runs.
+	// The listeners of the key of type D; a listener of another type is an error named after the key,
+	// logged, and the broadcast goes on to the others.
 	static List<Delegate> Listeners(string eventType, Type d)
 	{
 		List<Delegate> list;
@@ -48,16 +41,19 @@ public static class Messenger
 		{
 			return new List<Delegate>();
 		}
+		List<Delegate> matching = new List<Delegate>();
 		foreach (Delegate h in list)
 		{
 			if (h.GetType() != d)
 			{
-				throw new BroadcastException(string.Format(
+				Debug.LogError(string.Format(
 					"Broadcasting message \"{0}\" as {1} but a listener of \"{0}\" is {2}.",
 					eventType, Name(d), Name(h.GetType())));
+				continue;
 			}
+			matching.Add(h);
 		}
-		return new List<Delegate>(list);
+		return matching;
 	}
 
 	static string Name(Type t)

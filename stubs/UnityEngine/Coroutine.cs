@@ -32,7 +32,7 @@ namespace UnityEngine
                     case WaitForSeconds _: return Time.t >= waitUntil - 1e-6;
                     case Coroutine c: return c.done;
                     case AsyncOperation op: return op.isDone;
-                    case WWW w: return w.isDone;
+                    case WWW w: return w.WaitDone();
                     default: return true;
                 }
             }

@@ -340,8 +340,9 @@ namespace UnityEngine
                 if (!go.Live) continue;
                 foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
                 {
-                    var m = FindMethod(mb.GetType(), message, 1);
-                    if (m != null && !mb.engDestroyed) Invoke(mb, m, new object[] { other });
+                    // the engine calls the message with the other collider, or without it when the method takes none
+                    var m = FindMethod(mb.GetType(), message, 1) ?? FindMethod(mb.GetType(), message, 0);
+                    if (m != null && !mb.engDestroyed) Invoke(mb, m, m.GetParameters().Length == 1 ? new object[] { other } : null);
                 }
             }
         }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Sockets;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -19,6 +20,7 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient();
 
+        readonly Task _request;
         volatile bool _done;
         string _error;
         byte[] _bytes;
@@ -29,7 +31,7 @@ namespace UnityEngine
         // Form fields are POSTed as application/x-www-form-urlencoded; without a form it is a GET.
         public WWW(string url, WWWForm form)
         {
-            Task.Run(async () =>
+            _request = Task.Run(async () =>
             {
                 try
                 {
@@ -41,13 +43,18 @@ namespace UnityEngine
                 }
                 catch (Exception e)
                 {
-                    _error = e.Message;
+                    // the engine's own text for a host that does not resolve
+                    _error = e.InnerException is SocketException se && se.SocketErrorCode == SocketError.HostNotFound
+                        ? "Could not resolve host: " + new Uri(url).Host : e.Message;
                 }
                 _done = true;
             });
         }
 
         public bool isDone { get { return _done; } }
+
+        // The host's frames run faster than real time: a coroutine waiting on the request waits for the reply.
+        internal bool WaitDone() { _request.Wait(TimeSpan.FromSeconds(10)); return _done; }
 
         // null on success, as the engine's.
         public string error { get { return _done ? _error : null; } }
