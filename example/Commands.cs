@@ -59,9 +59,6 @@ public static class Commands
 					Send(arg, output);
 					Host.Step(2);
 					break;
-				case "sleep":
-					System.Threading.Thread.Sleep((int)Number(arg));
-					break;
 				case "pause":
 					Host.ApplicationPause(true);
 					Host.Step(1);

@@ -99,8 +99,9 @@ public static partial class SceneBuilder
 	{
 		var about = Page<AboutPage>("AboutPage", uiRoot, PageType.About);
 		about.TextLabel = Label("AboutText", about.gameObject);
+		// 40-unit type wraps the about text to 19 lines (760 units), past the 570-unit view: it scrolls.
 		about.TextLabel.width = 560;
-		about.TextLabel.fontSize = 28;
+		about.TextLabel.fontSize = 40;
 		about.ProgressBar = ScrollBar("AboutScroll", about.gameObject, about.OnProgressValueChange);
 		about.UpArrowButon = Button("AboutUp", about.gameObject, about.Up).GetComponent<UIButton>();
 		about.DownArrowButon = Button("AboutDown", about.gameObject, about.Down).GetComponent<UIButton>();

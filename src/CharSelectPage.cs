@@ -28,13 +28,15 @@ public class CharSelectPage : PageBase
 		}
 	}
 	
-	void OnEnable ()
+	protected override void OnEnable ()
 	{
+		base.OnEnable();
 		Gesture.onSwipeE += OnSwipeE;
 	}
 	
-	void OnDisable ()
+	protected override void OnDisable ()
 	{
+		base.OnDisable();
 		Gesture.onSwipeE -= OnSwipeE;
 	}
 	
