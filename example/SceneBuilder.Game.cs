@@ -249,7 +249,7 @@ public static partial class SceneBuilder
 
 		// The run passes through the crystal; its trigger tells PCrystal.
 		var crystal = Prefab("Crystal");
-		Sphere(crystal.gameObject, Vector3.zero, 0.5f);
+		crystal.gameObject.CreateSphereCollider(Vector3.zero, 0.5f, true);
 		crystal.gameObject.AddComponent<TriggerObject>();
 		crystal.gameObject.AddComponent<Rotate>();
 		builder.CrystalPrefab = crystal;
@@ -300,12 +300,12 @@ public static partial class SceneBuilder
 		var vico = Prefab("Vico");
 		vico.gameObject.AddComponent<VicoPrefab>();
 		Node("vico", vico).AddComponent<Animator>();
-		Sphere(Node("jaws", vico), new Vector3(0f, 1f, 0f), 1.2f);
+		Node("jaws", vico).CreateSphereCollider(new Vector3(0f, 1f, 0f), 1.2f, true);
 
 		var luci = Prefab("Luci");
 		luci.gameObject.AddComponent<LuciPrefab>();
 		Node("luci", luci).AddComponent<Animator>();
-		Sphere(Node("tail", luci), new Vector3(0f, 1f, 0f), 1.2f);
+		Node("tail", luci).CreateSphereCollider(new Vector3(0f, 1f, 0f), 1.2f, true);
 
 		var ovi = Prefab("Ovi");
 		var oviPrefab = ovi.gameObject.AddComponent<OviPrefab>();
@@ -314,8 +314,8 @@ public static partial class SceneBuilder
 		model.AddComponent<Animator>();
 		model.AddComponent<OviEventListener>();
 		Node("egg_grp", model, 0f, 1.5f, 0f);
-		Box(Node("left_egg", ovi, -1f), new Vector3(0f, 0.5f, 0f), Vector3.one);
-		Box(Node("right_egg", ovi, 1f), new Vector3(0f, 0.5f, 0f), Vector3.one);
+		Node("left_egg", ovi, -1f).CreateBoxCollider(new Vector3(0f, 0.5f, 0f), Vector3.one, true);
+		Node("right_egg", ovi, 1f).CreateBoxCollider(new Vector3(0f, 0.5f, 0f), Vector3.one, true);
 
 		return new DinosaurPrefabs { Trispike = trispike, Vico = vico, Luci = luci, Ovi = ovi };
 	}

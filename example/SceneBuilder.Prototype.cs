@@ -72,7 +72,7 @@ public static partial class SceneBuilder
 	static T ProtoObstacle<T>(GameObject group, ObstacleType type, float x, float z, Vector3 center, Vector3 size) where T : Obstacle
 	{
 		var go = Node(type.ToString(), group, x, 0f, z);
-		Box(go, center, size);
+		go.CreateBoxCollider(center, size, true);
 		var obstacle = go.AddComponent<T>();
 		obstacle.ObstacleType = type;
 		return obstacle;
@@ -94,7 +94,7 @@ public static partial class SceneBuilder
 	static void ProtoTraining(GameObject group, TrainingState part, float z)
 	{
 		var go = Node("Training_" + part, group, 0f, 0f, z);
-		Box(go, new Vector3(0f, 2f, 0f), new Vector3(8f, 4f, 1f));
+		go.CreateBoxCollider(new Vector3(0f, 2f, 0f), new Vector3(8f, 4f, 1f), true);
 		go.AddComponent<TrainingTrigger>().Value = (int)part;
 	}
 }

@@ -76,24 +76,6 @@ public static partial class SceneBuilder
 		return bar;
 	}
 
-	static BoxCollider Box(GameObject go, Vector3 center, Vector3 size)
-	{
-		var box = go.AddComponent<BoxCollider>();
-		box.isTrigger = true;
-		box.center = center;
-		box.size = size;
-		return box;
-	}
-
-	static SphereCollider Sphere(GameObject go, Vector3 center, float radius)
-	{
-		var sphere = go.AddComponent<SphereCollider>();
-		sphere.isTrigger = true;
-		sphere.center = center;
-		sphere.radius = radius;
-		return sphere;
-	}
-
 	static ParticleSystem Particles(string name, GameObject parent)
 	{
 		return Node(name, parent).AddComponent<ParticleSystem>();
@@ -227,7 +209,7 @@ public static partial class SceneBuilder
 
 		var player = Node("Player", container);
 		player.tag = "Player";
-		player.AddComponent<Rigidbody>().isKinematic = true;
+		player.AddComponent<Rigidbody>();
 		var pc = player.AddComponent<PlayerController>();
 		cameraGo.AddComponent<PlayerCamera>().Player = player.transform;
 		pc.PlayerCamera = cameraGo.transform;
@@ -278,7 +260,7 @@ public static partial class SceneBuilder
 	{
 		var go = Node(name, player);
 		go.tag = "Player";
-		Box(go, center, size);
+		go.CreateBoxCollider(center, size, true);
 		return go.AddComponent<TriggerObject>();
 	}
 }

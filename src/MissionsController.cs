@@ -32,8 +32,6 @@ public class MissionsController : Singleton<MissionsController>
 					DescriptionEN = GetValue(row, "DescriptionEN"),
 					ActionType = GetValue(row, "ActionType"),
 					ActionValue1 = GetValue(row, "ActionValue1"),
-					ActionValue2 = GetValue(row, "ActionValue2"),
-					AwardType = GetValue(row, "AwardType"),
 					AwardValue = GetValue(row, "AwardValue"),
 				};
 				mission.IsComplete = PlayerPrefs.GetInt(GetCompleteKey(mission), 0) == 1;

@@ -24,9 +24,9 @@ public abstract class JobTestBase : TestBase
 	}
 
 	// The PlayerPrefs a player would have: training done, crystals, collected artefacts.
-	protected static void Prefs(bool trained = true, int crystals = 0, string artefacts = null)
+	protected static void Prefs(int crystals = 0, string artefacts = null)
 	{
-		if (trained) PlayerPrefs.SetInt("cu_training", 0);
+		PlayerPrefs.SetInt("cu_training", 0);
 		if (crystals > 0) PlayerPrefs.SetInt("cu_crystals_collected", crystals);
 		if (artefacts != null) PlayerPrefs.SetString("cu_colleceted_artefacts_next", artefacts);
 		PlayerPrefs.Save();

@@ -47,9 +47,9 @@ public abstract class TestBase : IDisposable
     /// <summary>
     /// A new active object with the component; Awake and OnEnable run at once.
     /// </summary>
-    protected static T Make<T>(string name = null) where T : Component
+    protected static T Make<T>() where T : Component
     {
-        return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+        return new GameObject(typeof(T).Name).AddComponent<T>();
     }
 
     /// <summary>

@@ -5,8 +5,6 @@ using UnityEngine;
 
 public static class FB
 {
-    public const string LocalUserId = "100000000000001";
-
     public static bool IsLoggedIn { get; private set; }
     public static string UserId { get; private set; }
 
@@ -21,7 +19,7 @@ public static class FB
     public static void Login(string scope, FacebookDelegate callback)
     {
         IsLoggedIn = true;
-        UserId = LocalUserId;
+        UserId = "100000000000001";
         Debug.Log("[Facebook] Login (" + scope + ") as " + UserId);
         if (callback != null)
             callback(new FBResult("{\"is_logged_in\":true,\"user_id\":\"" + UserId + "\"}"));
@@ -43,12 +41,8 @@ public static class FB
 
 public class FBResult
 {
-    public FBResult(string text, string error = null)
-    {
-        Text = text;
-        Error = error;
-    }
+    public FBResult(string text) { Text = text; }
 
-    public string Error { get; private set; }
-    public string Text { get; private set; }
+    public string Error { get; }
+    public string Text { get; }
 }

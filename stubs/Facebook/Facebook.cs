@@ -5,9 +5,9 @@ namespace Facebook
 {
     public delegate void FacebookDelegate(FBResult result);
 
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { POST }
 
-    public enum IfNotExist { AddNew, ReturnNull }
+    public enum IfNotExist { AddNew }
 
     public interface IFacebook
     {
@@ -30,7 +30,7 @@ namespace Facebook
                 Object.DontDestroyOnLoad(_go);
             }
             T component = _go.GetComponent<T>();
-            if (component == null && ifNotExist == IfNotExist.AddNew)
+            if (component == null)
                 component = _go.AddComponent<T>();
             return component;
         }

@@ -7,10 +7,6 @@ public class SwipeInfo
 	public Vector2 direction;
 	public int index;
 
-	public SwipeInfo()
-	{
-	}
-
 	public SwipeInfo(Vector2 direction, int index = 0)
 	{
 		this.direction = direction;
@@ -31,14 +27,8 @@ public class Gesture : MonoBehaviour
 	}
 
 	// Host side: deliver a swipe to every subscriber.
-	public static void RaiseSwipe(SwipeInfo sw)
-	{
-		SwipeEHandler h = onSwipeE;
-		if (h != null) h(sw);
-	}
-
 	public static void RaiseSwipe(Vector2 direction, int index = 0)
 	{
-		RaiseSwipe(new SwipeInfo(direction, index));
+		onSwipeE?.Invoke(new SwipeInfo(direction, index));
 	}
 }

@@ -92,7 +92,6 @@ public class UIEventListener : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	bool mIsEnabled = true;
 
@@ -106,15 +105,12 @@ public class UIButton : MonoBehaviour
 	void OnClick()
 	{
 		if (!isEnabled) return;
-		current = this;
 		EventDelegate.Execute(onClick);
-		current = null;
 	}
 }
 
 public class UIProgressBar : MonoBehaviour
 {
-	public static UIProgressBar current;
 	// Run when the value changes (scenes wire e.g. AboutPage.OnProgressValueChange here).
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	float mValue = 1f;
@@ -127,10 +123,7 @@ public class UIProgressBar : MonoBehaviour
 			float v = Mathf.Clamp01(value);
 			if (v == mValue) return;
 			mValue = v;
-			UIProgressBar prev = current;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = prev;
 		}
 	}
 }

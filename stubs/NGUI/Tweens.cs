@@ -12,7 +12,6 @@ public abstract class UITweener : MonoBehaviour
 		EaseInOut
 	}
 
-	public static UITweener current;
 	public Method method = Method.Linear;
 	public float delay;
 	public float duration = 1f;
@@ -51,10 +50,7 @@ public abstract class UITweener : MonoBehaviour
 		OnUpdate(Ease(f));
 		if (f < 1f) return;
 		enabled = false;
-		UITweener prev = current;
-		current = this;
 		EventDelegate.Execute(onFinished);
-		current = prev;
 	}
 
 	float Ease(float f)

@@ -3,36 +3,16 @@ using UnityEngine;
 
 public class UIRect : MonoBehaviour
 {
-	float mAlpha = 1f;
-
-	public virtual float alpha
-	{
-		get { return mAlpha; }
-		set { mAlpha = value; }
-	}
+	public float alpha { get; set; } = 1f;
 }
 
 public class UIWidget : UIRect
 {
-	public Color color = Color.white;
 	public int width = 100;
-	public int height = 100;
-
-	public override float alpha
-	{
-		get { return color.a; }
-		set { color.a = value; }
-	}
 
 	// The size would follow the art, which the stand-in does not have.
 	public void MakePixelPerfect()
 	{
-	}
-
-	// The corners (x0, y0, x1, y1) of the drawn area in local space, centred on the widget.
-	public virtual Vector4 drawingDimensions
-	{
-		get { return new Vector4(-width / 2f, -height / 2f, width / 2f, height / 2f); }
 	}
 }
 
@@ -59,7 +39,6 @@ public class UITexture : UIBasicSprite
 public class UILabel : UIWidget
 {
 	public int fontSize = 24;
-	public int spacingY;
 	string mText = "";
 
 	public string text
@@ -83,10 +62,10 @@ public class UILabel : UIWidget
 		}
 	}
 
-	// Top-pivoted: from (-width/2, -text height) to (width/2, 0), so |y| is the height of the text.
-	public override Vector4 drawingDimensions
+	// Top-pivoted: y is minus the height of the text.
+	public Vector4 drawingDimensions
 	{
-		get { return new Vector4(-width / 2f, -lineCount * (fontSize + spacingY), width / 2f, 0f); }
+		get { return new Vector4 { y = -lineCount * fontSize }; }
 	}
 }
 

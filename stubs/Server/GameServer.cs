@@ -21,13 +21,11 @@ public static class GameServer
     static readonly byte[] PreviewPng = Convert.FromBase64String(
         "iVBORw0KGgoAAAANSUhEUgAAAAIAAAACCAIAAAD91JpzAAAAEElEQVR4nGNwWOAARAwQCgAfjgSBschmGgAAAABJRU5ErkJggg==");
 
-    public static string Url { get; private set; }
-
     // Starts the server once on a free port; returns the URL to put in AppSettings.ServerUrl.
     public static string Start()
     {
         if (_listener != null)
-            return Url;
+            return _root + "/api";
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -41,17 +39,7 @@ public static class GameServer
         _listener.Start();
         var thread = new Thread(Serve) { IsBackground = true, Name = "GameServer" };
         thread.Start(_listener);
-        Url = _root + "/api";
-        return Url;
-    }
-
-    public static void Stop()
-    {
-        if (_listener == null)
-            return;
-        _listener.Close();
-        _listener = null;
-        Url = null;
+        return _root + "/api";
     }
 
     static void Serve(object state)

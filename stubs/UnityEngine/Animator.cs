@@ -15,7 +15,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public string currentState { get; private set; } = "";
-        public float stateStartTime { get; private set; }
+        float stateStartTime;
         public float speed { get; set; } = 1f;
 
         public void Play(string stateName) { Enter(stateName); }

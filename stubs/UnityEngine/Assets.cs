@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's asset types (Mesh, Material, Shader, Texture, Texture2D, Sprite, AudioClip, ScriptableObject): no GPU or sound, they only keep what the code sets.
+// Stand-in for the Unity engine's asset types (Mesh, Material, Shader, Texture, Texture2D, Sprite, AudioClip): no GPU or sound, they only keep what the code sets.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,14 +16,13 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public Shader shader { get; set; }
 
         // A color never set reads as white.
         public Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
         public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
-        public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
+        public void SetFloat(string propertyName, float value) { }
     }
 
     public class Texture : Object { }
@@ -42,6 +41,4 @@ namespace UnityEngine
     public class Sprite : Object { }
 
     public class AudioClip : Object { }
-
-    public class ScriptableObject : Object { }
 }

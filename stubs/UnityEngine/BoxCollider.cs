@@ -9,8 +9,8 @@ namespace UnityEngine
         internal override void Bounds(out Vector3 min, out Vector3 max)
         {
             var s = transform.lossyScale;
-            var c = transform.position + TMath.Mul(center, s);
-            var h = TMath.Abs(TMath.Mul(size, s)) * 0.5f;
+            var c = transform.position + Vector3.Scale(center, s);
+            var h = TMath.Abs(Vector3.Scale(size, s)) * 0.5f;
             min = c - h; max = c + h;
         }
     }

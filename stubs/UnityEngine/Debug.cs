@@ -16,7 +16,7 @@ namespace UnityEngine
         {
             string text = message == null ? "Null" : message.ToString();
             string prefix = type == LogType.Log ? "" : type + ": ";
-            if (Host.PrintLog) Console.WriteLine(prefix + text);
+            Console.WriteLine(prefix + text);
             Host.RaiseLogged(text, stackTrace, type);
             if (inCallback || Application.logCallback == null) return;
             inCallback = true;

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public static event Action Resetting;
         public static event Action<string, string, LogType> Logged;   // every Debug message: text, stack trace, type
-        public static bool PrintLog = true;                            // Debug output to the console
 
         internal class InvokeTimer { internal MonoBehaviour owner; internal string method; internal double due; internal float repeat; }
 
@@ -69,7 +68,6 @@ namespace UnityEngine
             buildDepth = 0; fixedAccum = 0;
             Time.Reset(); Input.Reset(); Application.Reset();
             Handheld.PlayedMovies.Clear();
-            Screen.width = 1024; Screen.height = 768;
             Resources.assets.Clear(); Resources.texts.Clear();
             Resetting?.Invoke();
         }
@@ -355,7 +353,7 @@ namespace UnityEngine
             if (methods.TryGetValue(key, out var found)) return found;
             for (var t = type; found == null && t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && !m.IsGenericMethodDefinition && (paramCount < 0 || m.GetParameters().Length == paramCount));
+                    .FirstOrDefault(m => m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length == paramCount);
             return methods[key] = found;
         }
 

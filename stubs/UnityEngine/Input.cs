@@ -8,7 +8,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        public static Vector3 acceleration { get; set; }
+        public static Vector3 acceleration { get { return Vector3.zero; } }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
@@ -21,6 +21,6 @@ namespace UnityEngine
             pressed.Clear();
         }
 
-        internal static void Reset() { pressed.Clear(); down.Clear(); axes.Clear(); acceleration = default(Vector3); }
+        internal static void Reset() { pressed.Clear(); down.Clear(); axes.Clear(); }
     }
 }

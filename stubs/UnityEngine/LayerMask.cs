@@ -1,19 +1,9 @@
-// Stand-in for the Unity engine's LayerMask (the engine's built-in layers only).
+// Stand-in for the Unity engine's LayerMask: the game's own layer names are not defined (-1).
 namespace UnityEngine
 {
     public struct LayerMask
     {
-        public static int NameToLayer(string layerName)
-        {
-            switch (layerName)
-            {
-                case "Default": return 0;
-                case "TransparentFX": return 1;
-                case "Ignore Raycast": return 2;
-                case "Water": return 4;
-                case "UI": return 5;
-                default: return -1;
-            }
-        }
+        // An undefined layer name gives -1, as in the engine.
+        public static int NameToLayer(string layerName) { return -1; }
     }
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
             set { if (this is Component c) { if (c.engGo != null) c.engGo._name = value; } else _name = value; }
         }
 
-        public int GetInstanceID() { return engId; }
-
         public static bool operator ==(Object x, Object y)
         {
             bool xn = x is null || x.engDestroyed, yn = y is null || y.engDestroyed;
@@ -41,19 +39,12 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            if (original is GameObject g) return Cloner.Clone(g, null, null);
-            if (original is Component c) return Cloner.CloneComponentOwner(c, null, null);
+            if (original is GameObject g) return Cloner.Clone(g, g);
+            if (original is Component c) return Cloner.Clone(c.engGo, c);
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
             var copy = (Object)original.MemberwiseClone();
             copy.name = original.name + "(Clone)";
             return copy;
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            if (original is GameObject g) return Cloner.Clone(g, position, rotation);
-            if (original is Component c) return Cloner.CloneComponentOwner(c, position, rotation);
-            return Instantiate(original);
         }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -92,36 +83,25 @@ namespace UnityEngine
     {
         static readonly Assembly stubs = typeof(Object).Assembly;
 
-        internal static Object CloneComponentOwner(Component c, Vector3? pos, Quaternion? rot)
-        {
-            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            CloneInto(c.engGo, pos, rot, map);
-            return map[c];
-        }
-
-        internal static GameObject Clone(GameObject g, Vector3? pos, Quaternion? rot)
-        {
-            return (GameObject)CloneInto(g, pos, rot, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance));
-        }
-
-        static Object CloneInto(GameObject original, Vector3? pos, Quaternion? rot, Dictionary<Object, Object> map)
+        // clones the hierarchy of original and returns the clone of wanted (the object or one of its components)
+        internal static Object Clone(GameObject original, Object wanted)
         {
             if (original.engDestroyed) throw new ArgumentException("The Object you want to instantiate is null.");
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             Host.buildDepth++;   // defer lifecycle until the whole hierarchy exists
-            GameObject root;
             try
             {
-                root = CreateObjects(original, null, map);
+                var root = CreateObjects(original, null, map);
                 root.name = original.name + "(Clone)";
                 var t = root.transform;
-                t.localPosition = pos ?? original.transform.position;
-                t.localRotation = rot ?? original.transform.rotation;
+                t.localPosition = original.transform.position;
+                t.localRotation = original.transform.rotation;
                 foreach (var pair in map.ToList())
                     if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
             }
             finally { Host.buildDepth--; }
             Host.FlushBuild();
-            return root;
+            return map[wanted];
         }
 
         static GameObject CreateObjects(GameObject src, Transform parent, Dictionary<Object, Object> map)

@@ -4,14 +4,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        static int _seed;
-
-        // Setting the seed restarts the sequence (tests use it for repeatable runs).
-        public static int seed
-        {
-            get { return _seed; }
-            set { _seed = value; rng = new System.Random(value); }
-        }
+        // Setting the seed restarts the sequence (the start uses it for repeatable runs).
+        public static int seed { set { rng = new System.Random(value); } }
 
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 

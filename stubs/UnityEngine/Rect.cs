@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public struct Rect
     {
-        public float x, y, width, height;
-
-        public Rect(float left, float top, float width, float height) { x = left; y = top; this.width = width; this.height = height; }
+        public Rect(float left, float top, float width, float height) { }
     }
 }

@@ -1,8 +1,5 @@
 // Stand-in for the Unity engine's Rigidbody: only marks a body for trigger detection (no physics).
 namespace UnityEngine
 {
-    public class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-    }
+    public class Rigidbody : Component { }
 }

@@ -1,9 +1,8 @@
-// Stand-in for the Unity engine's Screen: a fixed size the host may set.
+// Stand-in for the Unity engine's Screen: a fixed size.
 namespace UnityEngine
 {
     public class Screen
     {
-        public static int width { get; set; } = 1024;
-        public static int height { get; set; } = 768;
+        public static int width { get { return 1024; } }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
         internal override void Bounds(out Vector3 min, out Vector3 max)
         {
             var s = transform.lossyScale;
-            var c = transform.position + TMath.Mul(center, s);
+            var c = transform.position + Vector3.Scale(center, s);
             float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
             var h = new Vector3(r, r, r);
             min = c - h; max = c + h;

@@ -3,10 +3,8 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        readonly string _text;
+        public TextAsset(string text) { this.text = text; }
 
-        public TextAsset(string text) { _text = text; }
-
-        public string text { get { return _text; } }
+        public string text { get; }
     }
 }

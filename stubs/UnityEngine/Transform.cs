@@ -48,14 +48,13 @@ namespace UnityEngine
             set { _localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
 
-        public Vector3 lossyScale { get { return parentT == null ? _localScale : TMath.Mul(parentT.lossyScale, _localScale); } }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
+        public Vector3 lossyScale { get { return parentT == null ? _localScale : Vector3.Scale(parentT.lossyScale, _localScale); } }
+        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } }
         public Matrix4x4 localToWorldMatrix { get { return default(Matrix4x4); } }
 
         Vector3 ToWorld(Vector3 p)
         {
-            var v = localPosition + _localRotation * TMath.Mul(_localScale, p);
+            var v = localPosition + _localRotation * Vector3.Scale(_localScale, p);
             return parentT == null ? v : parentT.ToWorld(v);
         }
 
@@ -67,9 +66,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) { position = position + rotation * translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 eulerAngles) { _localRotation = _localRotation * Quaternion.Euler(eulerAngles); }
-
-        public Transform Find(string name) { return FindChild(name); }
+        public void Rotate(Vector3 eulerAngles) { _localRotation = _localRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
 
         public Transform FindChild(string name)
         {
@@ -83,11 +80,9 @@ namespace UnityEngine
         }
     }
 
-    // Vector/quaternion math the transform needs beyond what the game uses (Unity's ZXY Euler convention).
     // vector helpers of the transform and the colliders
     static class TMath
     {
-        internal static Vector3 Mul(Vector3 a, Vector3 b) { return Vector3.Scale(a, b); }
         internal static Vector3 Div(Vector3 a, Vector3 b) { return new Vector3(D(a.x, b.x), D(a.y, b.y), D(a.z, b.z)); }
         static float D(float a, float b) { return b == 0f ? 0f : a / b; }
         internal static Vector3 Abs(Vector3 a) { return new Vector3(Math.Abs(a.x), Math.Abs(a.y), Math.Abs(a.z)); }

@@ -51,8 +51,6 @@ namespace UnityEngine
             });
         }
 
-        public bool isDone { get { return _done; } }
-
         // The host's frames run faster than real time: a coroutine waiting on the request waits for the reply.
         internal bool WaitDone() { _request.Wait(TimeSpan.FromSeconds(10)); return _done; }
 

@@ -31,11 +31,10 @@ public class iTween : MonoBehaviour
 	EaseType ease = EaseType.linear;
 	float elapsed;
 	bool started;
-	// value tween: numbers (from/to as double) or Vector3
-	bool isVector;
+	// value tween: numbers (from/to as double)
 	double fromN, toN;
-	Vector3 fromV, toV;
 	// move tween
+	Vector3 fromV, toV;
 	bool isLocal;
 	// audio tween
 	AudioSource source;
@@ -44,11 +43,6 @@ public class iTween : MonoBehaviour
 	public static Hashtable Hash(params object[] args)
 	{
 		Hashtable h = new Hashtable(args.Length / 2);
-		if (args.Length % 2 != 0)
-		{
-			Debug.LogError("iTween.Hash: an odd number of arguments.");
-			return h;
-		}
 		for (int i = 0; i < args.Length; i += 2)
 		{
 			h[args[i]] = args[i + 1];
@@ -70,25 +64,15 @@ public class iTween : MonoBehaviour
 		return t;
 	}
 
-	// Sends the eased value between from and to (int, float, double or Vector3) to "onupdate" every frame.
+	// Sends the eased value between from and to (int, float or double) to "onupdate" every frame.
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
 		iTween t = Launch(target, args, Kind.Value);
-		object from = args["from"], to = args["to"];
-		t.isVector = from is Vector3 || to is Vector3;
-		if (t.isVector)
-		{
-			t.fromV = (Vector3)from;
-			t.toV = (Vector3)to;
-		}
-		else
-		{
-			t.fromN = Convert.ToDouble(from);
-			t.toN = Convert.ToDouble(to);
-		}
+		t.fromN = Convert.ToDouble(args["from"]);
+		t.toN = Convert.ToDouble(args["to"]);
 	}
 
-	// Moves the transform to "position" or to the given "x"/"y"/"z" ("islocal" for local space).
+	// Moves the transform to the given "x"/"y"/"z" ("islocal" for local space).
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		// a new move replaces the moves still running on the object
@@ -160,12 +144,12 @@ public class iTween : MonoBehaviour
 		float distance = 0f;
 		if (kind == Kind.Value)
 		{
-			distance = isVector ? Vector3.Distance(fromV, toV) : (float)Math.Abs(toN - fromN);
+			distance = (float)Math.Abs(toN - fromN);
 		}
 		else if (kind == Kind.Move)
 		{
 			fromV = isLocal ? transform.localPosition : transform.position;
-			toV = args.Contains("position") ? (Vector3)args["position"] : fromV;
+			toV = fromV;
 			if (args.Contains("x")) toV.x = Convert.ToSingle(args["x"]);
 			if (args.Contains("y")) toV.y = Convert.ToSingle(args["y"]);
 			if (args.Contains("z")) toV.z = Convert.ToSingle(args["z"]);
@@ -189,7 +173,7 @@ public class iTween : MonoBehaviour
 		if (p >= 1f)
 		{
 			Dispose();
-			Send("oncomplete", "oncompletetarget", args.Contains("oncompleteparams") ? args["oncompleteparams"] : null);
+			Send("oncomplete", "oncompletetarget", null);
 		}
 	}
 
@@ -198,8 +182,7 @@ public class iTween : MonoBehaviour
 		switch (kind)
 		{
 			case Kind.Value:
-				object v = isVector ? (object)(fromV + (toV - fromV) * e) : (object)(fromN + (toN - fromN) * e);
-				Send("onupdate", "onupdatetarget", v);
+				Send("onupdate", "onupdatetarget", fromN + (toN - fromN) * e);
 				break;
 			case Kind.Move:
 				Vector3 pos = fromV + (toV - fromV) * e;
