@@ -78,10 +78,10 @@ public class RunJobTests : JobTestBase
 	{
 		Prefs();
 		Start("Debug", editor: true, seed: 1);
-		Assert.Contains("artefacts [bowandarrow]", Line(Play("wait 5; key RightArrow; wait 100; show"), "user:"));
+		Play("wait 5; key RightArrow; wait 92; quit");
 
-		Host.Reset();
-		Assert.Equal(new[] { "bowandarrow" }, CurrentUser.CollectedArtefacts);
+		Restart();
+		Assert.Contains("artefacts [bowandarrow]", Line(Play("show"), "user:"));
 	}
 
 	[Theory]

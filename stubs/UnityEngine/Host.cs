@@ -56,7 +56,12 @@ namespace UnityEngine
 
         public static void ApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
 
-        public static void ApplicationQuit() { Broadcast("OnApplicationQuit", null); }
+        // the engine writes PlayerPrefs to disk when the application quits
+        public static void ApplicationQuit()
+        {
+            Broadcast("OnApplicationQuit", null);
+            PlayerPrefs.Save();
+        }
 
         public static IEnumerable<GameObject> AllObjects() { return objects.Where(g => g.Live).ToArray(); }
 
