@@ -98,10 +98,11 @@ public class SoundController : Singleton<SoundController>
         {
             case PGameController.GameState.Prepare:
             case PGameController.GameState.Run:
+            case PGameController.GameState.Home:
                 UpdateVolumes();
                 break;
-            // Pause silences both music and effects; the next Prepare or Run restores them from
-            // the user settings.
+            // Pause silences both music and effects; the next Prepare, Run or Home restores them
+            // from the user settings.
             case PGameController.GameState.RunPause:
                 AmbientSource.volume = 0;
                 AudioListener.volume = 0;

@@ -191,5 +191,9 @@ public class RunJobTests : JobTestBase
 		Assert.Equal("UIToggle: value False", Line(Play("click Music; show Music"), "UIToggle:"));
 		Assert.False(CurrentUser.IsMusic);
 		Assert.Equal("audio: music game_music volume 0 effects volume 1", Line(Play("click Resume; wait 4; show"), "audio:"));
+
+		// Leaving a paused run for Home restores the volumes from the settings.
+		Play("click Pause; click MainMenu; click ExitYes");
+		Assert.Equal("audio: music home_music volume 0 effects volume 1", Line(Play("wait 1; show"), "audio:"));
 	}
 }
