@@ -249,6 +249,7 @@ public class PPlatformController : Singleton<PPlatformController> {
             _availablePlatforms.Add(_currLevel.Platforms[i]);
         }
 
+        _triggerObject.OnTriggerEvent -= SafePlatformOnTriggerEvent;
         _triggerObject.OnTriggerEvent += SafePlatformOnTriggerEvent;
         AddSafePlatform(_safePlatform2);
     }

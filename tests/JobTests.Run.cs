@@ -181,6 +181,22 @@ public class RunJobTests : JobTestBase
 		Assert.Equal("game: Run", Line(Play("resume; wait 4; show"), "game:"));
 	}
 
+	// A continue before level 2's safe platform drops it; the level-3 cut scene still plays once.
+	[Fact]
+	public void ACutSceneAfterAContinuePlaysOnce()
+	{
+		Prefs(crystals: 1000);
+		Start("Debug", editor: true, platform: "Android", seed: 1);
+		var game = Object.FindObjectOfType<PGameController>();
+		Play("wait 5; key RightArrow; wait 118");
+		game.InivinvicleMode = false;
+		Assert.Equal("game: Continue", Line(Play("key LeftArrow; key LeftArrow; wait 4; show"), "game:"));
+
+		game.InivinvicleMode = true;
+		Assert.Equal("game: RunPause", Line(Play("click ContinueYes; wait 240; show"), "game:"));
+		Assert.Equal(new[] { "Android/en/comics_3.mp4" }, Handheld.PlayedMovies);
+	}
+
 	[Fact]
 	public void Job17_MusicFollowsTheGameAndThePauseToggles()
 	{
