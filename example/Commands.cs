@@ -52,6 +52,10 @@ public static class Commands
 					Menu(arg, output);
 					Host.Step(2);
 					break;
+				case "axis":
+					var a = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					Host.SetAxis(a[0], Number(a[1]));
+					break;
 				case "wait":
 					Host.StepSeconds(Number(arg));
 					break;

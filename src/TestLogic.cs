@@ -42,6 +42,7 @@ public class TestLogic : MonoBehaviour
             plT.parent = transform;
             // Platforms are laid end to end, PlatformLength apart.
             plT.transform.localPosition = new Vector3(0, 0, PlatformLength * i);
+            _movingPlatforms.Add(Platforms[i]);
 
             Transform objT = plT.FindChild("objects");
 
@@ -79,7 +80,6 @@ public class TestLogic : MonoBehaviour
         {
             _currPlatformIndex = currPlatformIndex;
 
-            // Throws when _movingPlatforms is empty; nothing shown fills it.
             TestPlatform nextPlatform = _movingPlatforms[0];
             _movingPlatforms.RemoveAt(0);
             _disabledPlatforms.Add(nextPlatform);

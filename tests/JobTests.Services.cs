@@ -158,8 +158,17 @@ public class ServicesJobTests : JobTestBase
 		Assert.StartsWith("UISprite: dot alpha 1", Line(shown, "UISprite:"));
 
 		Assert.Contains("TestPanel2: panel 2", Line(Play("key RightArrow; show"), "TestPanel"));
-		Host.SetAxis("Vertical", 1f);
-		Play("wait 1");
+		Play("axis Vertical 1; wait 1");
 		Assert.InRange(Commands.Find("TestPlatform1").transform.localPosition.z, 82f, 84f);
+
+		// Past one platform length the platforms cycle on.
+		log.Clear();
+		Host.Logged += logged;
+		Play("wait 7");
+		Host.Logged -= logged;
+		Assert.DoesNotContain(log, text => text.Contains("Exception"));
+		Assert.True(Commands.Find("TestPlatform1").transform.localPosition.z < 0f);
+		Play("axis Vertical 0; key R");
+		Assert.Equal(98f, Commands.Find("TestPlatform1").transform.localPosition.z);
 	}
 }
