@@ -11,10 +11,11 @@ public static class Commands
 {
 	// Engine settings from the options, the game server, the scenes; then the scene is loaded (on a
 	// fresh or reset engine: the host's Reset is the caller's, so a test keeps its log callback).
-	public static void Start(string scene = "Game", bool editor = false, string lang = "en", string platform = null, int? seed = null)
+	public static void Start(string scene = "Game", bool editor = false, string lang = "en", string platform = null, int? seed = null, bool edit = false)
 	{
 		if (seed.HasValue) UnityEngine.Random.seed = seed.Value;
-		Application.isEditor = editor;
+		Application.isEditor = editor || edit;
+		Application.isPlaying = !edit;
 		Application.systemLanguage = lang == "ru" ? SystemLanguage.Russian : SystemLanguage.English;
 		if (platform != null) Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), platform, true);
 		AppSettings.ServerUrl = GameServer.Start();

@@ -122,8 +122,9 @@ public class ServicesJobTests : JobTestBase
 	[Fact]
 	public void Job29_ConstructorPartsSnapToTheGridInTheEditor()
 	{
-		Start("Constructor", editor: true);
-		string shown = Play("wait 0.1; show ObstacleV2; show Amulet_Magnet; show StaticHM; show Safepoint");
+		Start("Constructor", edit: true);
+		string shown = Play("wait 0.1; show CrystalGroup; show ObstacleV2; show Amulet_Magnet; show StaticHM; show Safepoint");
+		Assert.Contains("CrystalGroup: active position (0.5, 0, 3)", shown);
 		Assert.Contains("ObstacleV2: active position (0, 0, 10.5)", shown);
 		Assert.Contains("Amulet_Magnet: active position (0.5, 1, 5.5)", shown);
 		Assert.Contains("StaticHM: active position (0, 0, 24.5)", shown);

@@ -32,9 +32,9 @@ public abstract class JobTestBase : TestBase
 		PlayerPrefs.Save();
 	}
 
-	protected static void Start(string scene = "Game", bool editor = false, string lang = "en", string platform = null, int? seed = null)
+	protected static void Start(string scene = "Game", bool editor = false, string lang = "en", string platform = null, int? seed = null, bool edit = false)
 	{
-		Commands.Start(scene, editor, lang, platform, seed);
+		Commands.Start(scene, editor, lang, platform, seed, edit);
 	}
 
 	// The program quits and starts again on the same PlayerPrefs file.

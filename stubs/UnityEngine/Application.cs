@@ -14,7 +14,7 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; }
         public static bool isEditor { get; set; }
         public static SystemLanguage systemLanguage { get; set; }
-        public static bool isPlaying { get { return true; } }
+        public static bool isPlaying { get; set; }
         public static string loadedLevelName { get; internal set; } = "";
 
         static Application() { Reset(); }
@@ -23,6 +23,7 @@ namespace UnityEngine
         {
             platform = RuntimePlatform.WindowsPlayer;
             isEditor = false;
+            isPlaying = true;
             systemLanguage = SystemLanguage.English;
             loadedLevelName = "";
             OpenedUrls.Clear();

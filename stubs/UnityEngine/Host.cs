@@ -362,8 +362,10 @@ namespace UnityEngine
             return methods[key] = found;
         }
 
+        // in the editor without playing, only [ExecuteInEditMode] scripts get their lifecycle calls
         static void Call(MonoBehaviour mb, string message)
         {
+            if (!Application.isPlaying && !mb.GetType().IsDefined(typeof(ExecuteInEditMode), false)) return;
             var m = FindMethod(mb.GetType(), message, 0);
             if (m != null) Invoke(mb, m, null);
         }
