@@ -383,6 +383,7 @@ public class GameController : Singleton<GameController>
     public void Restart()
     {
         Messenger.Broadcast("Restart");
+        CurrentGame.Reset();
         statePrepare();
     }
 
@@ -448,7 +449,9 @@ public class GameController : Singleton<GameController>
                 Messenger.Broadcast("Restart");
                 break;
         }
-        CurrentGame.Reset();
+        // A continue keeps the distance and crystals of the run, to be credited at game over.
+        if (State != GameState.Continue)
+            CurrentGame.Reset();
         State = GameState.Prepare;
     }
 

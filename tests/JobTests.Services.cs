@@ -117,6 +117,11 @@ public class ServicesJobTests : JobTestBase
 		shown = Play("wait 3.05; show");
 		Assert.Equal("game: Run", Line(shown, "game:"));
 		Assert.StartsWith("player: Run", Line(shown, "player:"));
+
+		// A continue keeps the distance run before the fall.
+		shown = Play("wait 3; show");
+		Assert.Equal("game: Continue", Line(shown, "game:"));
+		Assert.Equal(Line(shown, "run:"), Line(Play("click Continue; show"), "run:"));
 	}
 
 	[Fact]
