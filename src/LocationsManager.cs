@@ -290,12 +290,14 @@ public class LocationsManager : Singleton<LocationsManager> {
                 _disabledPlatforms.Add(_currLocation.Platforms[i]);
             }
             // The transition comes from the location being left, and the following platforms come
-            // from the new one.
+            // from the new one. A location without a transition goes straight on to the new one.
             platform = lastLocation.Transition;
             if (platform != null) {
                 platform.Init();
             } else {
                 Debug.LogError("No new platform");
+                platform = GetRandomPlatform();
+                platform.Init();
             }
         } else {
             platform = GetRandomPlatform();

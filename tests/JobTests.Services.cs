@@ -124,6 +124,23 @@ public class ServicesJobTests : JobTestBase
 		Assert.Equal(Line(shown, "run:"), Line(Play("click Continue; show"), "run:"));
 	}
 
+	// A location without a transition platform hands over straight to the next location's platforms.
+	[Fact]
+	public void ALocationWithoutATransitionGoesOnToTheNext()
+	{
+		Start("Prototype", editor: true);
+		var locations = Object.FindObjectOfType<LocationsManager>();
+		locations.Locations[0].Transition = null;
+		var log = new List<string>();
+		System.Action<string, string, LogType> logged = (text, stack, type) => log.Add(text);
+		Host.Logged += logged;
+		locations.Run();
+		Play("wait 10");
+		Host.Logged -= logged;
+		Assert.DoesNotContain(log, text => text.Contains("Exception"));
+		Assert.Contains(locations.Locations[1].Platforms, p => p.gameObject.activeSelf);
+	}
+
 	[Fact]
 	public void Job29_ConstructorPartsSnapToTheGridInTheEditor()
 	{

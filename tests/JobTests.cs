@@ -21,6 +21,7 @@ public abstract class JobTestBase : TestBase
 	static void NewProgram()
 	{
 		typeof(PPlatformController).GetField("_distance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
+		typeof(LocationsManager).GetField("_distance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
 	}
 
 	// The PlayerPrefs a player would have: training done, crystals, collected artefacts.
