@@ -344,9 +344,10 @@ public class GameController : Singleton<GameController>
 	private void FixedUpdate()
 	{
 		float distance = CurrentGame.Distance;
-		// The speed tiers only rise, checked by _targetSpeedFactor comparisons: 1.25 past 500, 1.5
-		// past 2000, 1.75 past 3000, and 2 past 4000. Nothing between 50 and 500 changes it.
-		if (distance > 0f && distance <= 50f && _targetSpeedFactor < 1f)
+		// The speed tiers rise, checked by _targetSpeedFactor comparisons: 1.25 past 500, 1.5 past
+		// 2000, 1.75 past 3000, and 2 past 4000. A new run drops back to 1 within its first 50, and
+		// nothing between 50 and 500 changes it.
+		if (distance > 0f && distance <= 50f && _targetSpeedFactor > 1f)
 		{
 			SetTargetSpeedFactor(1f);
 		}

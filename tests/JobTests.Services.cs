@@ -124,6 +124,19 @@ public class ServicesJobTests : JobTestBase
 		Assert.Equal(Line(shown, "run:"), Line(Play("click Continue; show"), "run:"));
 	}
 
+	// A run past 500 speeds the game up; the next run starts at normal speed again.
+	[Fact]
+	public void ARestartAfterAFastRunStartsAtNormalSpeed()
+	{
+		Start("Prototype", editor: true);
+		Play("key Return; wait 3.1");
+		CurrentGame.Distance = 600f;
+		Play("wait 3.5");
+		Assert.Equal(1.25f, Time.timeScale, 2);
+		Play("click GameOver; click Restart; wait 7");
+		Assert.Equal(1f, Time.timeScale, 2);
+	}
+
 	// A location without a transition platform hands over straight to the next location's platforms.
 	[Fact]
 	public void ALocationWithoutATransitionGoesOnToTheNext()
