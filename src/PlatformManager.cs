@@ -117,6 +117,13 @@ public class PlatformManager : Singleton<PlatformManager>
 
 
     public void StartTraining() {
+        // The pieces Init laid out leave the track, and the pools take the training pieces alone.
+        for (int i = 0; i < _movingPlatforms.Count; i++) {
+            _movingPlatforms[i].PlatformGO.SetActive(false);
+        }
+        _disabledPlatforms.Clear();
+        _movingPlatforms.Clear();
+        _isTraining = true;
         InitPlatforms(TrainingPlatforms);
     }
 
