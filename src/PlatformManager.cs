@@ -228,7 +228,7 @@ public class PlatformManager : Singleton<PlatformManager>
             if (_isTraining) {
                 AddNextTrainingPlatform();
             } else {
-                if (data != _startPlatform) {
+                if (data != _startPlatform && System.Array.IndexOf(Location1, data) != -1) {
                     _disabledPlatforms.Add(data);
                 }
                 AddNewPlatform();
@@ -259,7 +259,8 @@ public class PlatformManager : Singleton<PlatformManager>
 
     /// <summary>
     /// When the training pieces run out, the pool is filled with Location1 without its first piece,
-    /// which is kept as the start platform, and the run carries on there.
+    /// which is kept as the start platform, and the run carries on there out of training mode; the
+    /// training pieces still on the track are dropped as they pass.
     /// </summary>
     void AddNextTrainingPlatform() {
         if (_disabledPlatforms.Count > 0) {
@@ -268,6 +269,7 @@ public class PlatformManager : Singleton<PlatformManager>
             _disabledPlatforms.Remove(newData);
             _movingPlatforms.Add(newData);
         } else {
+            _isTraining = false;
             int lengh = Location1.Length;
             for (int i = 1; i < lengh; i++) {
                 _disabledPlatforms.Add(Location1[i]);
