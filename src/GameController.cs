@@ -331,13 +331,14 @@ public class GameController : Singleton<GameController>
 	private void UpdateTimeScale(float value)
 	{
 		Time.timeScale = value;
+		_speedFactor = value;
 	}
 
 	private void SetTargetSpeedFactor(float value)
 	{
 		_targetSpeedFactor = value;
-		// Time.timeScale is tweened to the target over 3 s using iTween's onupdate. _speedFactor
-		// is never updated, so each tween starts from 1.
+		// Time.timeScale is tweened to the target over 3 s using iTween's onupdate, from the
+		// _speedFactor that each update keeps.
 		iTween.ValueTo(gameObject, iTween.Hash("from", _speedFactor, "to", _targetSpeedFactor, "time", 3, "onupdate", "UpdateTimeScale", "onupdatetarget", gameObject));
 	}
 
