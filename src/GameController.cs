@@ -138,6 +138,7 @@ public class GameController : Singleton<GameController>
 		{
 			PlayerController.Pause();
 			_checkUserInput = true;
+			_swipeDirection = Vector2.zero;
 			stateTrainingPause();
 			switch ((TrainingState)partIndex)
 			{
