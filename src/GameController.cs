@@ -461,9 +461,12 @@ public class GameController : Singleton<GameController>
 	private void stateTraining()
 	{
 		// Swipes are subscribed only on entering from outside the training pause, so resuming does
-		// not add the handler twice.
+		// not add the handler twice; one left from a training that died and continued goes first.
 		if (State != GameState.TrainingPause)
+		{
+			Gesture.onSwipeE -= OnSwipe;
 			Gesture.onSwipeE += OnSwipe;
+		}
 		PlayerController.Run(true);
 		State = GameState.Training;
 	}
