@@ -156,13 +156,14 @@ public class ArtefactsPage : MainPageBase
 		// the page opens.
 		_currCharIndex = 0;
 		_container.localPosition = new Vector3(-Screen.width*_currCharIndex, 0, 0);
-		_collectedArtefacts = CurrentUser.CollectedArtefacts;
+		// Names that match no artefact type are left out, so every shown index has its artefact.
+		_collectedArtefacts = Array.FindAll(CurrentUser.CollectedArtefacts, name => System.Enum.IsDefined(typeof(ArtefactType), name));
 		string[] artTypes = System.Enum.GetNames(typeof(ArtefactType));
 		
 		for(int i = 0; i < _collectedArtefacts.Length; i++)
 		{	
-			// Unknown names get no sprite, but the slot index still follows i so positions stay
-			// aligned with _collectedArtefacts.
+			// Unknown names, already left out above, would get no sprite; the slot index follows i
+			// so positions stay aligned with _collectedArtefacts.
 			if(Array.IndexOf(artTypes, _collectedArtefacts[i]) == -1) continue;
 			
 			ArtefactType type = (ArtefactType)System.Enum.Parse(typeof(ArtefactType), _collectedArtefacts[i]);

@@ -61,6 +61,16 @@ public class PagesJobTests : JobTestBase
 	}
 
 	[Fact]
+	public void Job20_ArtefactsPageLeavesOutANameOfNoArtefact()
+	{
+		Prefs(artefacts: "[\"oldlamp\",\"watch\"]");
+		Start();
+		string shown = Play("click Artefacts; show ArtefactsPage");
+		Assert.Equal("ArtefactName: Watch", Line(shown, "ArtefactName"));
+		Assert.Equal("Next (hidden): sprite Next", Line(shown, "Next"));
+	}
+
+	[Fact]
 	public void Job21_RatingListsTheServersBoardForFriendsOrAllByWeekOrMonth()
 	{
 		Prefs();
