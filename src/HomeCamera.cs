@@ -23,8 +23,7 @@ public class HomeCamera : Singleton<HomeCamera> {
 
         Quaternion rotation = this.transform.localRotation;
 
-        // Only the y angle changes each frame; the quaternion's x and z fields, which are not
-        // Euler angles, fill the other two axes.
-        this.transform.localRotation = Quaternion.Euler(rotation.x, _angle, rotation.z);
+        // Only the y angle changes each frame; the current pitch and roll are kept.
+        this.transform.localRotation = Quaternion.Euler(rotation.eulerAngles.x, _angle, rotation.eulerAngles.z);
     }
 }

@@ -20,6 +20,15 @@ public class HomeJobTests : JobTestBase
 	}
 
 	[Fact]
+	public void Job01_HomeCameraKeepsItsPitch()
+	{
+		Start();
+		Commands.Find("HomeCamera").transform.localRotation = Quaternion.Euler(20f, 0f, 0f);
+		Play("wait 1");
+		Assert.Equal(20f, Commands.Find("HomeCamera").transform.localEulerAngles.x, 2);
+	}
+
+	[Fact]
 	public void Job02_HeroChoiceIsMarkedAndKeptAcrossARestart()
 	{
 		Start();
