@@ -134,8 +134,8 @@ public class RatingPage : MainPageBase
 	}
 
 	/// <summary>
-	/// Each call hides the old rows before sending. A second call started before the first returns
-	/// runs alongside it, and both fill the list.
+	/// Each call hides the old rows before sending. A button click stops a call still waiting, so
+	/// only the latest request fills the list.
 	/// </summary>
 	IEnumerator GetRating()
 	{
@@ -314,6 +314,7 @@ public class RatingPage : MainPageBase
 			
 		}
 
+		StopAllCoroutines();
 		StartCoroutine(GetRating());
 	}
 

@@ -90,6 +90,20 @@ public class PagesJobTests : JobTestBase
 		Assert.Equal("app: Home", Line(Play("click RatingPage/Back; click Menu; wait 1; show"), "app:"));
 	}
 
+	[Fact]
+	public void Job21_ASecondFilterBeforeTheReplyShowsOnlyItsBoard()
+	{
+		Prefs();
+		Start(seed: 2);
+		Play(VicoDeath + "; click ContinueNo; click Rating; wait 0.5");
+		// Both clicks in one frame: the Month request still waits when All is sent.
+		Commands.Find("Month").SendMessage("OnClick");
+		Commands.Find("All").SendMessage("OnClick");
+		string shown = Play("wait 0.5; show RatingContainer");
+		Assert.Equal(12, Rows(shown).Length);
+		Assert.Equal("RatingName: 2. Anna", Rows(shown)[1]);
+	}
+
 	static string[] Rows(string shown)
 	{
 		return shown.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("RatingName:")).ToArray();
