@@ -83,7 +83,7 @@ public class MissionsPage : MainPageBase
 		(
 			gameObject, 
 			iTween.Hash("from", ProgressBar.value, 
-				"to", Mathf.Max(ProgressBar.value + 0.02f, 0), 
+				"to", Mathf.Min(ProgressBar.value + 0.02f, 1), 
 				"time", 0.5f, 
 				"easetype", iTween.EaseType.easeInOutSine, 
 				"onupdate",	"OnValueChange",
@@ -103,7 +103,7 @@ public class MissionsPage : MainPageBase
 		(
 			gameObject, 
 			iTween.Hash("from", ProgressBar.value, 
-				"to", Mathf.Min(ProgressBar.value - 0.02f, 1), 
+				"to", Mathf.Max(ProgressBar.value - 0.02f, 0), 
 				"time", 0.5f, 
 				"easetype", iTween.EaseType.easeInOutSine, 
 				"onupdate",	"OnValueChange",

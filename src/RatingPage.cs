@@ -71,7 +71,7 @@ public class RatingPage : MainPageBase
 	/// </summary>
 	public void Down()
 	{
-		iTween.ValueTo(gameObject, iTween.Hash("from", ProgressBar.value, "to", Mathf.Max(ProgressBar.value + 0.2f,0), "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine,
+		iTween.ValueTo(gameObject, iTween.Hash("from", ProgressBar.value, "to", Mathf.Min(ProgressBar.value + 0.2f,1), "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine,
 		                                       "onupdate", "OnValueChange", "onupdatetarget", gameObject));
 	}
 
@@ -81,7 +81,7 @@ public class RatingPage : MainPageBase
 	/// </summary>
 	public void Up()
 	{
-		iTween.ValueTo(gameObject, iTween.Hash("from", ProgressBar.value, "to", Mathf.Min(ProgressBar.value - 0.2f, 1), "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine,
+		iTween.ValueTo(gameObject, iTween.Hash("from", ProgressBar.value, "to", Mathf.Max(ProgressBar.value - 0.2f, 0), "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine,
 		                                       "onupdate", "OnValueChange", "onupdatetarget", gameObject));
 	}
 
