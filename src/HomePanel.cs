@@ -116,16 +116,18 @@ public class HomePanel : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Runs through iTween's oncomplete on this object; the callback is cleared so it fires once.
+	/// Runs through iTween's oncomplete on this object; the callback is cleared before it runs, so
+	/// it fires once and a callback it sets in turn is kept.
 	/// </summary>
 	private void OnAnimComplete()
 	{
-		if(_callback != null)
-		{
-			_callback();
-		}
-		
+		Action callback = _callback;
 		_callback = null;
+		
+		if(callback != null)
+		{
+			callback();
+		}
 	}
 	
 	private void UpdateHeroSprites()
