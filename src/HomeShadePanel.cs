@@ -15,6 +15,11 @@ public class HomeShadePanel : MonoBehaviour {
         Messenger.AddListener<MainController.AppState>(MainController.AppStateChanged, OnAppStateChanged);
     }
 
+    void OnDestroy()
+    {
+        Messenger.RemoveListener<MainController.AppState>(MainController.AppStateChanged, OnAppStateChanged);
+    }
+
     void OnGameStateChanged(PGameController.GameState gameState)
     {
         switch (gameState)

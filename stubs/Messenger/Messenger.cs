@@ -1,4 +1,4 @@
-// Stand-in for the Messenger string-keyed event hub (AddListener / Broadcast over the project's Callback delegates).
+// Stand-in for the Messenger string-keyed event hub (AddListener / RemoveListener / Broadcast over the project's Callback delegates).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,6 +30,12 @@ public static class Messenger
 	public static void AddListener<T>(string eventType, Callback<T> handler)
 	{
 		Add(eventType, handler);
+	}
+
+	public static void RemoveListener<T>(string eventType, Callback<T> handler)
+	{
+		List<Delegate> list;
+		if (listeners.TryGetValue(eventType, out list)) list.Remove(handler);
 	}
 
 	// The listeners of the key of type D; a listener of another type is an error named after the key,
