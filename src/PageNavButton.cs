@@ -7,6 +7,8 @@ public class PageNavButton : MonoBehaviour {
 	
 	public Transform[] Points;
 	
+	private GameObject mObject;
+	
 	
 	
 	// Use this for initialization
@@ -29,14 +31,19 @@ public class PageNavButton : MonoBehaviour {
 		
 
 			
-			// The mesh object is created at the scene root and carries DontDestroy.
-			GameObject mObject = new GameObject("MESH");
+			// The mesh object is created at the scene root and carries DontDestroy; OnDestroy removes
+			// it with the button.
+			mObject = new GameObject("MESH");
 		
 		 MeshFilter mfilter = mObject.AddComponent<MeshFilter>();
 		 mfilter.mesh=mesh;
 
 		 var mRenderer = mObject.AddComponent<MeshRenderer>();
 		 mObject.AddComponent<DontDestroy>();
+	}
+	
+	void OnDestroy () {
+		Destroy(mObject);
 	}
 	   
 	
