@@ -71,7 +71,7 @@ public class RatingPage : MainPageBase
 	/// </summary>
 	public void Down()
 	{
-		iTween.ValueTo(gameObject, iTween.Hash("from", ProgressBar.value, "to", Mathf.Max(ProgressBar.value + 0.2f,0), "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine,
+		iTween.ValueTo(gameObject, iTween.Hash("from", ProgressBar.value, "to", Mathf.Min(ProgressBar.value + 0.2f,1), "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine,
 		                                       "onupdate", "OnValueChange", "onupdatetarget", gameObject));
 	}
 
@@ -81,7 +81,7 @@ public class RatingPage : MainPageBase
 	/// </summary>
 	public void Up()
 	{
-		iTween.ValueTo(gameObject, iTween.Hash("from", ProgressBar.value, "to", Mathf.Min(ProgressBar.value - 0.2f, 1), "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine,
+		iTween.ValueTo(gameObject, iTween.Hash("from", ProgressBar.value, "to", Mathf.Max(ProgressBar.value - 0.2f, 0), "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine,
 		                                       "onupdate", "OnValueChange", "onupdatetarget", gameObject));
 	}
 
@@ -134,8 +134,8 @@ public class RatingPage : MainPageBase
 	}
 
 	/// <summary>
-	/// Each call hides the old rows before sending. A second call started before the first returns
-	/// runs alongside it, and both fill the list.
+	/// Each call hides the old rows before sending. A button click stops a call still waiting, so
+	/// only the latest request fills the list.
 	/// </summary>
 	IEnumerator GetRating()
 	{
@@ -314,6 +314,7 @@ public class RatingPage : MainPageBase
 			
 		}
 
+		StopAllCoroutines();
 		StartCoroutine(GetRating());
 	}
 

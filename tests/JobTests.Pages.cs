@@ -61,6 +61,16 @@ public class PagesJobTests : JobTestBase
 	}
 
 	[Fact]
+	public void Job20_ArtefactsPageLeavesOutANameOfNoArtefact()
+	{
+		Prefs(artefacts: "[\"oldlamp\",\"watch\"]");
+		Start();
+		string shown = Play("click Artefacts; show ArtefactsPage");
+		Assert.Equal("ArtefactName: Watch", Line(shown, "ArtefactName"));
+		Assert.Equal("Next (hidden): sprite Next", Line(shown, "Next"));
+	}
+
+	[Fact]
 	public void Job21_RatingListsTheServersBoardForFriendsOrAllByWeekOrMonth()
 	{
 		Prefs();
@@ -78,6 +88,20 @@ public class PagesJobTests : JobTestBase
 		shown = Play("click Month; wait 0.5; show RatingContainer");
 		Assert.Equal("RatingName: 2. Anna", Rows(shown)[1]);
 		Assert.Equal("app: Home", Line(Play("click RatingPage/Back; click Menu; wait 1; show"), "app:"));
+	}
+
+	[Fact]
+	public void Job21_ASecondFilterBeforeTheReplyShowsOnlyItsBoard()
+	{
+		Prefs();
+		Start(seed: 2);
+		Play(VicoDeath + "; click ContinueNo; click Rating; wait 0.5");
+		// Both clicks in one frame: the Month request still waits when All is sent.
+		Commands.Find("Month").SendMessage("OnClick");
+		Commands.Find("All").SendMessage("OnClick");
+		string shown = Play("wait 0.5; show RatingContainer");
+		Assert.Equal(12, Rows(shown).Length);
+		Assert.Equal("RatingName: 2. Anna", Rows(shown)[1]);
 	}
 
 	static string[] Rows(string shown)
