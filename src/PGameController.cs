@@ -441,6 +441,7 @@ public class PGameController : Singleton<PGameController>
     {
         Gesture.onSwipeE -= OnSwipeE;
         PlayerController.TrainingRun();
+        _bumped = false;
         _platformController.Run();
         State = GameState.TrainingRun;
     }

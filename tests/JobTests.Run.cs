@@ -169,6 +169,20 @@ public class RunJobTests : JobTestBase
 		Assert.Contains(" training False ", Line(shown, "user:"));
 	}
 
+	// A bump in training (the tips steer past the training's own obstacles) and a continue: the next
+	// obstacle still stops the training run.
+	[Fact]
+	public void ATrainingRunContinuedCanBeBumpedAgain()
+	{
+		CurrentUser.AddCrystals(1000);
+		Start(seed: 1);
+		Play("click Play; wait 5; key LeftArrow; wait 0.5");
+		Messenger.Broadcast("ObstacleBump", PObstacleType.HB);
+		Assert.Equal("game: TrainingRun", Line(Play("wait 1.5; click ContinueYes; wait 3.5; show"), "game:"));
+
+		Assert.Equal("game: Continue", Line(Play("wait 4; show"), "game:"));
+	}
+
 	[Fact]
 	public void Job16_PastTheCutSceneDistanceTheMoviePlaysAndTheRunResumes()
 	{
