@@ -225,6 +225,8 @@ public class PPlatformController : Singleton<PPlatformController> {
             _movingPlatforms.Clear();
         }
         _availablePlatforms.Clear();
+        _disabledPlatforms.Clear();
+        _IsTransitionPlatfrom = false;
 
         _currLocationType = _locationTypes[Array.IndexOf(_locationTypes, StartLocation)];
 

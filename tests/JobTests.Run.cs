@@ -211,6 +211,22 @@ public class RunJobTests : JobTestBase
 		Assert.Equal(new[] { "Android/en/comics_3.mp4" }, Handheld.PlayedMovies);
 	}
 
+	// Home and Play again past the first level-change point: the platform in front of the player stays
+	// the first to come, none is laid twice.
+	[Fact]
+	public void APlayAfterGoingHomeLaysThePlatformsInOrder()
+	{
+		Prefs();
+		Start("Debug", editor: true, seed: 1);
+		var platforms = Object.FindObjectOfType<PPlatformController>();
+		Play("wait 5; key RightArrow; wait 36; menu PGameController Set Home; menu PGameController Set Run; wait 4");
+		for (int second = 0; second < 60; second++)
+		{
+			Play("wait 1");
+			Assert.True(platforms.GetCurrentPlatform().transform.position.z < 6, platforms.GetCurrentPlatform().name);
+		}
+	}
+
 	[Fact]
 	public void Job17_MusicFollowsTheGameAndThePauseToggles()
 	{
