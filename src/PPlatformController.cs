@@ -328,6 +328,10 @@ public class PPlatformController : Singleton<PPlatformController> {
                     availablePlatform = _currLevel.TransitionPlatforms[UnityEngine.Random.Range(0, _currLevel.TransitionPlatforms.Count)];
                 }
                 else {
+                    if (_availablePlatforms.Count == 0) {
+                        _availablePlatforms.AddRange(_disabledPlatforms);
+                        _disabledPlatforms.Clear();
+                    }
                     availablePlatform = _availablePlatforms[0];
                 }
 

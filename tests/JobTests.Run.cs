@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -225,6 +226,23 @@ public class RunJobTests : JobTestBase
 			Play("wait 1");
 			Assert.True(platforms.GetCurrentPlatform().transform.position.z < 6, platforms.GetCurrentPlatform().name);
 		}
+	}
+
+	// A level without transition platforms: at its level-change point the next platform is one of
+	// those passed, and the run goes on.
+	[Fact]
+	public void ALevelWithoutTransitionPlatformsRunsOnPastItsChangePoint()
+	{
+		Prefs();
+		Start("Debug", editor: true, seed: 1);
+		Play("wait 5; key RightArrow");
+		GameObject.Find("Lv1").GetComponent<PLevel>().TransitionPlatforms.Clear();
+		var log = new List<string>();
+		System.Action<string, string, LogType> logged = (text, stack, type) => log.Add(text);
+		Host.Logged += logged;
+		Play("wait 40");
+		Host.Logged -= logged;
+		Assert.DoesNotContain(log, text => text.Contains("Exception"));
 	}
 
 	[Fact]
