@@ -48,8 +48,9 @@ public class GameTrainPanel : MonoBehaviour
 
     void OnTipEnter(TipType type)
     {
-        // Cleared first, so a tip type with no hint shows nothing, and OnTipPassed does not hide a
-        // stale hint.
+        // The previous hint is hidden and cleared first, so a tip type with no hint shows nothing,
+        // and no hint stays on screen beside the new one.
+        CloseTip();
         _currGo = null;
 
         switch (type)

@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// Strings by language and a missing key, the shop at the top level, Continue without enough
-/// crystals.
+/// crystals, one training hint at a time.
 /// </summary>
 public class PanelRulesTests : TestBase
 {
@@ -88,6 +88,28 @@ public class PanelRulesTests : TestBase
         Assert.Equal(LangStringsManager.GetString(LangStringNames.prompt_message_title), main.MessageTitleLabel.text);
         Assert.Equal(LangStringsManager.GetString(LangStringNames.continue_not_enough_crystals), main.MessageTextLabel.text);
         Assert.NotEmpty(main.MessageTextLabel.text);
+    }
+
+    [Fact]
+    public void ANewTipHidesTheHintLeftFromTheLastOne()
+    {
+        var go = new GameObject("Train");
+        go.SetActive(false);
+        var panel = go.AddComponent<GameTrainPanel>();
+        panel.SwipeLeft = new GameObject("SwipeLeft");
+        panel.SwipeRight = new GameObject("SwipeRight");
+        panel.SwipeUp = new GameObject("SwipeUp");
+        panel.SwipeDown = new GameObject("SwipeDown");
+        panel.Go = new GameObject("Go");
+        go.SetActive(true);
+        Host.Step();
+
+        // The Go hint of EnterTrainingOff is never passed: the run does not stop for it.
+        Messenger.Broadcast("OnTipTrigger", TipType.EnterTrainingOff);
+        Messenger.Broadcast("OnTipTrigger", TipType.MoveLeft);
+
+        Assert.False(panel.Go.activeSelf);
+        Assert.True(panel.SwipeLeft.activeSelf);
     }
 
     static AmuletShopItem ShopItem()
