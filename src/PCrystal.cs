@@ -68,12 +68,11 @@ public class PCrystal : PItem
 	}
 	
 	/// <summary>
-	/// When the pool returned no prefab, _prefab is null and the magnet code below would fail on
-	/// it.
+	/// When the pool returned no prefab, _prefab is null and there is nothing to pull.
 	/// </summary>
 	void Update ()
 	{
-		if (_isTriggered)
+		if (_isTriggered || _prefab == null)
 			return;
 		if (AmuletManager.IsMagnet) {
 			if (_playerTransform == null && PlayerController.instance != null) {
