@@ -37,9 +37,9 @@ public class OviPrefab : MonoBehaviour {
             Debug.LogException(new Exception(name + ": Egg не найден."));
         }
 
-        // Calling .gameObject on a missing child throws before the null check, so that check never
-        // sees null.
-        LeftEgg = transform.FindChild("left_egg").gameObject;
+        // A missing child leaves the egg null, so the check below logs it.
+        var child = transform.FindChild("left_egg");
+        LeftEgg = child != null ? child.gameObject : null;
         if (LeftEgg != null) {
             var triggerObject = LeftEgg.AddComponent<TriggerObject>();
             triggerObject.OnTriggerEvent += OnTriggerEvent;
@@ -47,7 +47,8 @@ public class OviPrefab : MonoBehaviour {
             Debug.LogException(new Exception(name + ": LeftEgg не найден."));
         }
 
-        RightEgg = transform.FindChild("right_egg").gameObject;
+        child = transform.FindChild("right_egg");
+        RightEgg = child != null ? child.gameObject : null;
         if (RightEgg != null) {
             var triggerObject = RightEgg.AddComponent<TriggerObject>();
             triggerObject.OnTriggerEvent += OnTriggerEvent;
