@@ -43,7 +43,7 @@ public class PCrystalGroup : MonoBehaviour
 	void OnDrawGizmos ()
 	{
 		Gizmos.color = GizmoColor;
-		var prevPos = Vector3.zero;
+		Vector3? prevPos = null;
 		if (Crystals.Length == 0) {
 			return;
 		}
@@ -52,9 +52,9 @@ public class PCrystalGroup : MonoBehaviour
 			var crystal = Crystals[i];
 			if(crystal == null)
 				continue;
-			if(i > 0)
+			if(prevPos != null)
 			{
-				Gizmos.DrawLine (prevPos, crystal.position);
+				Gizmos.DrawLine (prevPos.Value, crystal.position);
 			}
 			prevPos = crystal.position;			
 		}
