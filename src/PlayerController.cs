@@ -201,7 +201,7 @@ public class PlayerController : MonoBehaviour
 
     private void TurnBack()
     {
-        if (JockeyAnimator.GetCurrentAnimatorStateInfo(0).nameHash != turnbackState)
+        if (JockeyAnimator.GetCurrentAnimatorStateInfo(1).nameHash != turnbackState)
         {
             JockeyAnimator.SetTrigger("turnback");
             _lastTurnbackTime = Time.realtimeSinceStartup;
@@ -284,14 +284,14 @@ public class PlayerController : MonoBehaviour
     public void HandWave()
     {
         if (IsRunState)
-            if (JockeyAnimator.GetCurrentAnimatorStateInfo(0).nameHash != waveState)
+            if (JockeyAnimator.GetCurrentAnimatorStateInfo(1).nameHash != waveState)
                 JockeyAnimator.SetTrigger("wave");
     }
 
     public void HandBonus()
     {
         if (IsRunState)
-            if (JockeyAnimator.GetCurrentAnimatorStateInfo(0).nameHash != bonusState)
+            if (JockeyAnimator.GetCurrentAnimatorStateInfo(1).nameHash != bonusState)
                 JockeyAnimator.SetTrigger("bonus");
     }
 
