@@ -65,10 +65,10 @@ public class Luci : DinoObstacle
 
 	private void OnTailTriggerEvent(Collider other)
 	{
-		// The tail bumps as Luci; tail and back share _hitted, so at most one bump counts.
+		// The tail bumps as Luci; tail and back share _hitted, so at most one player bump counts.
 		if (_hitted)
 			return;
-		_hitted = true;
+		_hitted = other.tag == "Player";
 		OnTriggerEnter(other);
 	}
 

@@ -44,14 +44,14 @@ public class LuciPrefab : MonoBehaviour {
     }
 
     /// <summary>
-    /// The back and tail triggers share one flag, so only one of the two events fires per
-    /// activation.
+    /// The back and tail triggers share one flag, so only one of the two events fires for the
+    /// player per activation.
     /// </summary>
     void OnBackTrigger(Collider other,GameObject trigger) {
         if (_hitted) {
             return;
         }
-        _hitted = true;
+        _hitted = other.tag == "Player";
         if (OnBackTriggerEvent != null) {
             OnBackTriggerEvent(other);
         }
@@ -61,7 +61,7 @@ public class LuciPrefab : MonoBehaviour {
         if (_hitted) {
             return;
         }
-        _hitted = true;
+        _hitted = other.tag == "Player";
         if (OnTailTriggerEvent != null) {
             OnTailTriggerEvent(other);
         }

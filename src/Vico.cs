@@ -78,10 +78,10 @@ public class Vico : DinoObstacle
 
 	private void OnJawsTriggerEvent(Collider other)
 	{
-		// The jaws and the back share _hitted, so at most one bump counts per activation.
+		// The jaws and the back share _hitted, so at most one player bump counts per activation.
 		if (_hitted)
 			return;
-		_hitted = true;
+		_hitted = other.tag == "Player";
 		OnTriggerEnter(other);
 	}
 

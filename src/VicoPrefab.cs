@@ -37,7 +37,7 @@ public class VicoPrefab : MonoBehaviour {
         if (_hitted) {
             return;
         }
-        _hitted = true;
+        _hitted = other.tag == "Player";
         if (OnBackTriggerEvent != null) {
             OnBackTriggerEvent(other);
         }
@@ -47,7 +47,7 @@ public class VicoPrefab : MonoBehaviour {
         if (_hitted) {
             return;
         }
-        _hitted = true;
+        _hitted = other.tag == "Player";
         if (OnJawsTriggerEvent != null) {
             OnJawsTriggerEvent(other);
         }
