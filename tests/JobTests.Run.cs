@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -169,6 +170,20 @@ public class RunJobTests : JobTestBase
 		Assert.Contains(" training False ", Line(shown, "user:"));
 	}
 
+	// A bump in training (the tips steer past the training's own obstacles) and a continue: the next
+	// obstacle still stops the training run.
+	[Fact]
+	public void ATrainingRunContinuedCanBeBumpedAgain()
+	{
+		CurrentUser.AddCrystals(1000);
+		Start(seed: 1);
+		Play("click Play; wait 5; key LeftArrow; wait 0.5");
+		Messenger.Broadcast("ObstacleBump", PObstacleType.HB);
+		Assert.Equal("game: TrainingRun", Line(Play("wait 1.5; click ContinueYes; wait 3.5; show"), "game:"));
+
+		Assert.Equal("game: Continue", Line(Play("wait 4; show"), "game:"));
+	}
+
 	[Fact]
 	public void Job16_PastTheCutSceneDistanceTheMoviePlaysAndTheRunResumes()
 	{
@@ -195,6 +210,39 @@ public class RunJobTests : JobTestBase
 		game.InivinvicleMode = true;
 		Assert.Equal("game: RunPause", Line(Play("click ContinueYes; wait 240; show"), "game:"));
 		Assert.Equal(new[] { "Android/en/comics_3.mp4" }, Handheld.PlayedMovies);
+	}
+
+	// Home and Play again past the first level-change point: the platform in front of the player stays
+	// the first to come, none is laid twice.
+	[Fact]
+	public void APlayAfterGoingHomeLaysThePlatformsInOrder()
+	{
+		Prefs();
+		Start("Debug", editor: true, seed: 1);
+		var platforms = Object.FindObjectOfType<PPlatformController>();
+		Play("wait 5; key RightArrow; wait 36; menu PGameController Set Home; menu PGameController Set Run; wait 4");
+		for (int second = 0; second < 60; second++)
+		{
+			Play("wait 1");
+			Assert.True(platforms.GetCurrentPlatform().transform.position.z < 6, platforms.GetCurrentPlatform().name);
+		}
+	}
+
+	// A level without transition platforms: at its level-change point the next platform is one of
+	// those passed, and the run goes on.
+	[Fact]
+	public void ALevelWithoutTransitionPlatformsRunsOnPastItsChangePoint()
+	{
+		Prefs();
+		Start("Debug", editor: true, seed: 1);
+		Play("wait 5; key RightArrow");
+		GameObject.Find("Lv1").GetComponent<PLevel>().TransitionPlatforms.Clear();
+		var log = new List<string>();
+		System.Action<string, string, LogType> logged = (text, stack, type) => log.Add(text);
+		Host.Logged += logged;
+		Play("wait 40");
+		Host.Logged -= logged;
+		Assert.DoesNotContain(log, text => text.Contains("Exception"));
 	}
 
 	[Fact]
