@@ -104,10 +104,10 @@ public class GameController : Singleton<GameController>
         Messenger.AddListener<int>("TrainPartStart", OnTrainPartStart);
         Messenger.AddListener("TrainComplete", OnTrainComplete);
         Messenger.AddListener<int>("AmuletEffectExpired", OnAmuletEffectExpired);
-        Messenger.AddListener("PlatformsReady", OnPlatfromsReady);
+        Messenger.AddListener("PlatformsReady", OnPlatformsReady);
 	}
 
-    private void OnPlatfromsReady()
+    private void OnPlatformsReady()
     {
 
     }
