@@ -34,7 +34,7 @@ public class GameController : Singleton<GameController>
 	private Vector2 _swipeDirection = Vector2.zero;
 	private ControlType _desiredControl;
 	private bool _checkUserInput;
-	private bool IsPlayerInvicible;
+	private bool IsPlayerInvincible;
 	private float _speedFactor = 1f;
 	private float _targetSpeedFactor = 1f;
 	
@@ -201,7 +201,7 @@ public class GameController : Singleton<GameController>
 
 	private void OnObstacleBump(ObstacleType obstacleType)
 	{
-		if (IsPlayerInvicible)
+		if (IsPlayerInvincible)
 			return;
 
 		// The keeper amulet absorbs one hit and is used up.
@@ -399,7 +399,7 @@ public class GameController : Singleton<GameController>
     private void PlayerNotGhost()
     {
         print("PlayerNotGhost");
-        IsPlayerInvicible = false;
+        IsPlayerInvincible = false;
     }
 
     [ContextMenu("Set Home")]
