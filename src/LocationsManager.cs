@@ -59,7 +59,7 @@ public class LocationsManager : Singleton<LocationsManager> {
     /// </summary>
     private int _lastPlatformsCount;
     private static float _distance = 0;
-    private Transform _trainigTransform;
+    private Transform _trainingTransform;
     private Transform[] _safepoints;
 
     #endregion
@@ -112,12 +112,12 @@ public class LocationsManager : Singleton<LocationsManager> {
         //Если в игре есть тераировочная зона
         GameObject training = GameObject.FindWithTag("Training");
         if (training) {
-            _trainigTransform = training.transform;
-            _trainigTransform.localPosition = Vector3.zero;
-            int groupsCount = _trainigTransform.childCount;
+            _trainingTransform = training.transform;
+            _trainingTransform.localPosition = Vector3.zero;
+            int groupsCount = _trainingTransform.childCount;
             TrainingPlatforms = new PlatformData[groupsCount];
             for (int i = 0; i < groupsCount; i++) {
-                TrainingPlatforms[i] = new PlatformData { PlatformGO = _trainigTransform.GetChild(i).gameObject };
+                TrainingPlatforms[i] = new PlatformData { PlatformGO = _trainingTransform.GetChild(i).gameObject };
                 TrainingPlatforms[i].PlatformGO.SetActive(false);
             }
         }
