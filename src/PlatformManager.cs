@@ -33,7 +33,7 @@ public class PlatformManager : Singleton<PlatformManager>
     bool _isTraining;
     bool _isMoving;
 
-    Transform _trainigTransform;
+    Transform _trainingTransform;
 
     public static int DistanceInMeters {
         get {
@@ -98,13 +98,13 @@ public class PlatformManager : Singleton<PlatformManager>
         // Training
         GameObject training = GameObject.FindWithTag("Training");
         if (training) {
-            _trainigTransform = training.transform;
-            _trainigTransform.localPosition = Vector3.zero;
-            length = _trainigTransform.childCount;
+            _trainingTransform = training.transform;
+            _trainingTransform.localPosition = Vector3.zero;
+            length = _trainingTransform.childCount;
             TrainingPlatforms = new PlatformData[length];
             for (int i = 0; i < length; i++) {
                 TrainingPlatforms[i] = new PlatformData();
-                TrainingPlatforms[i].PlatformGO = _trainigTransform.GetChild(i).gameObject;
+                TrainingPlatforms[i].PlatformGO = _trainingTransform.GetChild(i).gameObject;
                 TrainingPlatforms[i].PlatformGO.SetActive(false);
             }
         }
