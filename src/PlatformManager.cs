@@ -270,8 +270,8 @@ public class PlatformManager : Singleton<PlatformManager>
             _movingPlatforms.Add(newData);
         } else {
             _isTraining = false;
-            int lengh = Location1.Length;
-            for (int i = 1; i < lengh; i++) {
+            int length = Location1.Length;
+            for (int i = 1; i < length; i++) {
                 _disabledPlatforms.Add(Location1[i]);
             }
             AddNewRandomPlatform();
