@@ -72,13 +72,13 @@ public class PlatformManager : Singleton<PlatformManager>
         // forest
         GameObject forest = GameObject.FindWithTag("Location_1");
         if (forest) {
-            Transform transform = forest.transform;
-            transform.localPosition = Vector3.zero;
-            length = transform.childCount;
+            Transform forestTransform = forest.transform;
+            forestTransform.localPosition = Vector3.zero;
+            length = forestTransform.childCount;
             Location1 = new PlatformData[length];
             for (int i = 0; i < length; i++) {
                 PlatformData data = new PlatformData();
-                data.PlatformGO = transform.GetChild(i).gameObject;
+                data.PlatformGO = forestTransform.GetChild(i).gameObject;
                 data.PlatformGO.SetActive(false);
                 Transform objects = data.PlatformGO.transform.FindChild("objects");
                 if (objects != null) {
