@@ -25,8 +25,7 @@ public class ObstacleHelper : MonoBehaviour
 		_childGameObjects = new GameObject[childCount];
 		for(int i = 0; i < childCount; i++)
 		{
-			var obj = transform.GetChild(i).gameObject;
-			_childGameObjects[i] = obj;
+			_childGameObjects[i] = transform.GetChild(i).gameObject;
 		}
 	}
 	
