@@ -129,8 +129,7 @@ public class LocationsManager : Singleton<LocationsManager> {
 
     private void PreparePlatforms() {
         for (int i = 0; i < Locations.Count; i++) {
-            var location = Locations[i];
-            location.Reset();
+            Locations[i].Reset();
         }
 
         for (int i = 0; i < _currLocation.Platforms.Count; i++) {
