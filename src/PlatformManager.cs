@@ -33,7 +33,7 @@ public class PlatformManager : Singleton<PlatformManager>
     bool _isTraining;
     bool _isMoving;
 
-    Transform _trainigTransform;
+    Transform _trainingTransform;
 
     public static int DistanceInMeters {
         get {
@@ -72,13 +72,13 @@ public class PlatformManager : Singleton<PlatformManager>
         // forest
         GameObject forest = GameObject.FindWithTag("Location_1");
         if (forest) {
-            Transform transform = forest.transform;
-            transform.localPosition = Vector3.zero;
-            length = transform.childCount;
+            Transform forestTransform = forest.transform;
+            forestTransform.localPosition = Vector3.zero;
+            length = forestTransform.childCount;
             Location1 = new PlatformData[length];
             for (int i = 0; i < length; i++) {
                 PlatformData data = new PlatformData();
-                data.PlatformGO = transform.GetChild(i).gameObject;
+                data.PlatformGO = forestTransform.GetChild(i).gameObject;
                 data.PlatformGO.SetActive(false);
                 Transform objects = data.PlatformGO.transform.FindChild("objects");
                 if (objects != null) {
@@ -98,13 +98,13 @@ public class PlatformManager : Singleton<PlatformManager>
         // Training
         GameObject training = GameObject.FindWithTag("Training");
         if (training) {
-            _trainigTransform = training.transform;
-            _trainigTransform.localPosition = Vector3.zero;
-            length = _trainigTransform.childCount;
+            _trainingTransform = training.transform;
+            _trainingTransform.localPosition = Vector3.zero;
+            length = _trainingTransform.childCount;
             TrainingPlatforms = new PlatformData[length];
             for (int i = 0; i < length; i++) {
                 TrainingPlatforms[i] = new PlatformData();
-                TrainingPlatforms[i].PlatformGO = _trainigTransform.GetChild(i).gameObject;
+                TrainingPlatforms[i].PlatformGO = _trainingTransform.GetChild(i).gameObject;
                 TrainingPlatforms[i].PlatformGO.SetActive(false);
             }
         }
@@ -270,8 +270,8 @@ public class PlatformManager : Singleton<PlatformManager>
             _movingPlatforms.Add(newData);
         } else {
             _isTraining = false;
-            int lengh = Location1.Length;
-            for (int i = 1; i < lengh; i++) {
+            int length = Location1.Length;
+            for (int i = 1; i < length; i++) {
                 _disabledPlatforms.Add(Location1[i]);
             }
             AddNewRandomPlatform();
