@@ -28,5 +28,5 @@ public struct AnalyticsEvents
     public static string PushTryAgainButton = "Push Try Again button";
     public static string PressShareWithVkButton = "Press Share with VK button";
     public static string PressShareWithFbButton = "Press Share with FB button";
-    public static string PressShareWithGPslusButton = "Press Share with G+ button";
+    public static string PressShareWithGPlusButton = "Press Share with G+ button";
 }

@@ -124,7 +124,7 @@ public class SharePanel : MonoBehaviour
         {
             print("GPlusButton");
             GooglePlusPlugin.Share(GetDescriptionWithScore(CurrentGame.Score), AppSettings.ShareUrl);
-            AnalyticsClient.LogEvent(AnalyticsEvents.PressShareWithGPslusButton);
+            AnalyticsClient.LogEvent(AnalyticsEvents.PressShareWithGPlusButton);
             _isSharing = true;
         }
         else if (go == VkButton)
