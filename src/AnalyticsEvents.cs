@@ -21,8 +21,8 @@ public struct AnalyticsEvents
     public static string PushCartoonsButton = "Push Cartoons button";
     public static string PushMissionsButton = "Push Missions button";
     public static string PushShopButton = "Push Shop button";
-    public static string PushContinueForChrystalsButton = "Push continue for Chrystals button";
-    public static string PushDoNotContinueForChrystalsButton = "Push do not continue for Chrystals button";
+    public static string PushContinueForCrystalsButton = "Push continue for Chrystals button";
+    public static string PushDoNotContinueForCrystalsButton = "Push do not continue for Chrystals button";
     public static string PushShareButton = "Push Share button";
     public static string PushRatingButton = "Push Rating button";
     public static string PushTryAgainButton = "Push Try Again button";

@@ -73,7 +73,7 @@ public class ContinuePanel : MonoBehaviour
     {
         // The countdown is stopped first, so its oncomplete cannot call No after a purchase.
         iTween.Stop(gameObject);
-        AnalyticsClient.LogEvent(AnalyticsEvents.PushContinueForChrystalsButton);
+        AnalyticsClient.LogEvent(AnalyticsEvents.PushContinueForCrystalsButton);
 
         SeconsLeftLabel.gameObject.SetActive(false);
         Countdown.gameObject.SetActive(false);
@@ -101,7 +101,7 @@ public class ContinuePanel : MonoBehaviour
     public void No()
     {
         iTween.Stop(gameObject);
-        AnalyticsClient.LogEvent(AnalyticsEvents.PushDoNotContinueForChrystalsButton);
+        AnalyticsClient.LogEvent(AnalyticsEvents.PushDoNotContinueForCrystalsButton);
         SeconsLeftLabel.enabled = false;
         Singleton<PGameController>.Instance.GameOver();
     }
