@@ -24,7 +24,7 @@ public class AppSettings
     /// <summary>
     /// Distances at which cut scenes are triggered.
     /// </summary>
-    public static int[] CutSceneDistancies = new int[]{ 1500, 3000, 4500 };
+    public static int[] CutSceneDistances = new int[]{ 1500, 3000, 4500 };
 
     public static string ShareUrl {
 	get {

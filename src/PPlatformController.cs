@@ -263,17 +263,17 @@ public class PPlatformController : Singleton<PPlatformController> {
             if (_IsTransitionPlatfrom)
                 return;
 
-            if (_distance > AppSettings.CutSceneDistancies[0] && _currLevelIndex < 2) {
+            if (_distance > AppSettings.CutSceneDistances[0] && _currLevelIndex < 2) {
                 SetCurrentLevelIndex(2);
                 return;
             }
 
-            if (_distance > AppSettings.CutSceneDistancies[1] && _currLevelIndex < 3) {
+            if (_distance > AppSettings.CutSceneDistances[1] && _currLevelIndex < 3) {
                 SetCurrentLevelIndex(3);
                 return;
             }
 
-            if (_distance > AppSettings.CutSceneDistancies[2] && _currLevelIndex < 4) {
+            if (_distance > AppSettings.CutSceneDistances[2] && _currLevelIndex < 4) {
                 SetCurrentLevelIndex(4);
                 return;
             }
