@@ -43,7 +43,7 @@ public class CurrentUser
     /// <summary>
     /// Saved through the Multiplier setter.
     /// </summary>
-    public static void IcrementMultiplier (float value)
+    public static void IncrementMultiplier (float value)
     {
 	Multiplier += value;
     }
