@@ -121,7 +121,7 @@ public class ArtefactsPage : MainPageBase
 		
 		ArtefactType type = (ArtefactType)System.Enum.Parse(typeof(ArtefactType), _collectedArtefacts[_currCharIndex]);
 		
-		SetCurrenttArtefact(type);
+		SetCurrentArtefact(type);
 		
 		NavNextButton.SetActive(_currCharIndex < _collectedArtefacts.Length - 1);
 		NavPrevButton.SetActive(_currCharIndex > 0);
@@ -192,7 +192,7 @@ public class ArtefactsPage : MainPageBase
 		return child2d;
 	}
 	
-	private void SetCurrenttArtefact(ArtefactType type)
+	private void SetCurrentArtefact(ArtefactType type)
 	{
 		// Throws KeyNotFoundException if the artefacts data file had no entry for this type.
 		ArtefactsData data = _artefactsData[type];
