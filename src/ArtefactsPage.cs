@@ -14,7 +14,7 @@ public class ArtefactsPage : MainPageBase
 	public int MaxCount = 30;
 	
 	private Transform _container;
-	private int _currCharIndex = 0;
+	private int _currArtefactIndex = 0;
 	private List<UI2DSprite> _imagesList;
 	private Dictionary<ArtefactType, ArtefactsData> _artefactsData;
 	private string[] _collectedArtefacts;
@@ -90,10 +90,10 @@ public class ArtefactsPage : MainPageBase
 	
 	public void NextArtefact(GameObject go)
 	{
-		_currCharIndex++;
+		_currArtefactIndex++;
 		// Clamping keeps the index in range; with an empty collection the upper bound is -1, Clamp
 		// returns 0, and UpdateInfo shows the empty state.
-		_currCharIndex = Mathf.Clamp(_currCharIndex, 0, _collectedArtefacts.Length - 1);
+		_currArtefactIndex = Mathf.Clamp(_currArtefactIndex, 0, _collectedArtefacts.Length - 1);
 		
 		UpdateInfo();
 	}
@@ -102,7 +102,7 @@ public class ArtefactsPage : MainPageBase
 	{
 		// Shows the "no artefacts" state and hides both arrows and the labels when there is
 		// nothing to show.
-		if(_collectedArtefacts.Length == 0 || _currCharIndex > _collectedArtefacts.Length - 1)
+		if(_collectedArtefacts.Length == 0 || _currArtefactIndex > _collectedArtefacts.Length - 1)
 		{
 			NavNextButton.SetActive(false);
 			NavPrevButton.SetActive(false);
@@ -119,18 +119,18 @@ public class ArtefactsPage : MainPageBase
 			DescriptionLabel.gameObject.SetActive(true);
 		}
 		
-		ArtefactType type = (ArtefactType)System.Enum.Parse(typeof(ArtefactType), _collectedArtefacts[_currCharIndex]);
+		ArtefactType type = (ArtefactType)System.Enum.Parse(typeof(ArtefactType), _collectedArtefacts[_currArtefactIndex]);
 		
 		SetCurrentArtefact(type);
 		
-		NavNextButton.SetActive(_currCharIndex < _collectedArtefacts.Length - 1);
-		NavPrevButton.SetActive(_currCharIndex > 0);
+		NavNextButton.SetActive(_currArtefactIndex < _collectedArtefacts.Length - 1);
+		NavPrevButton.SetActive(_currArtefactIndex > 0);
 	}
 	
 	public void PrevArtefact(GameObject go)
 	{
-		_currCharIndex--;
-		_currCharIndex = Mathf.Clamp(_currCharIndex, 0, _collectedArtefacts.Length - 1);
+		_currArtefactIndex--;
+		_currArtefactIndex = Mathf.Clamp(_currArtefactIndex, 0, _collectedArtefacts.Length - 1);
 		
 		UpdateInfo();
 	}
@@ -139,7 +139,7 @@ public class ArtefactsPage : MainPageBase
 	{
 		// Slot i sits at x = i * Screen.width, so shifting the container by -width * index centres
 		// that slot, e.g. index 2 on a 1024 px screen gives -2048.
-		Vector3 desiredPos = new Vector3(-Screen.width * _currCharIndex, 0, 0);
+		Vector3 desiredPos = new Vector3(-Screen.width * _currArtefactIndex, 0, 0);
 		
 		// Lerp with deltaTime * Speed moves a fixed share of the remaining distance each frame, so
 		// the slide eases out.
@@ -154,8 +154,8 @@ public class ArtefactsPage : MainPageBase
 		
 		// Resets to the first artefact and snaps the container there without animating, every time
 		// the page opens.
-		_currCharIndex = 0;
-		_container.localPosition = new Vector3(-Screen.width*_currCharIndex, 0, 0);
+		_currArtefactIndex = 0;
+		_container.localPosition = new Vector3(-Screen.width*_currArtefactIndex, 0, 0);
 		// Names that match no artefact type are left out, so every shown index has its artefact.
 		_collectedArtefacts = Array.FindAll(CurrentUser.CollectedArtefacts, name => System.Enum.IsDefined(typeof(ArtefactType), name));
 		string[] artTypes = System.Enum.GetNames(typeof(ArtefactType));
