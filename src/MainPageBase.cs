@@ -18,10 +18,10 @@ public class MainPageBase : MonoBehaviour
 			switch(PageType)
 			{
 			case PageType.Settings:
-				_popupBg = PopupPool.Instance.GetPoledPopupBgType2();
+				_popupBg = PopupPool.Instance.GetPooledPopupBgType2();
 				break;
 			default:
-				_popupBg = PopupPool.Instance.GetPoledPopupBgType1();
+				_popupBg = PopupPool.Instance.GetPooledPopupBgType1();
 				break;
 			}
 			

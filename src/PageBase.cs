@@ -43,7 +43,7 @@ public class PageBase : MonoBehaviour
 		{
 			if(PopupPool.Instance != null)
 			{
-				_popupBg = PopupPool.Instance.GetPoledPopupBgType1();
+				_popupBg = PopupPool.Instance.GetPooledPopupBgType1();
 				_popupBg.transform.parent = _uiRoot;
 				_popupBg.transform.localScale = Vector3.one;
 				_popupBg.transform.localPosition = Vector3.zero;

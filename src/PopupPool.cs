@@ -37,7 +37,7 @@ public class PopupPool : Singleton<PopupPool>
 	/// Returns an inactive object, which the caller must activate. Objects that were never
 	/// activated are returned again on the next call.
 	/// </summary>
-	public GameObject GetPoledPopupBgType1()
+	public GameObject GetPooledPopupBgType1()
 	{
 		for (var i = 0; i < _popupBgPoolType1.Count; i++)
 		{
@@ -51,7 +51,7 @@ public class PopupPool : Singleton<PopupPool>
 		return go;
 	}
 
-	public GameObject GetPoledPopupBgType2()
+	public GameObject GetPooledPopupBgType2()
 	{
 		for (var i = 0; i < _popupBgPoolType2.Count; i++)
 		{

@@ -79,8 +79,8 @@ public class LevelBuilderTests : TestBase
         pool.PopupBgPoolCount = 1;
         go.SetActive(true);
 
-        AssertGrows(pool.GetPoledPopupBgType1);
-        AssertGrows(pool.GetPoledPopupBgType2);
+        AssertGrows(pool.GetPooledPopupBgType1);
+        AssertGrows(pool.GetPooledPopupBgType2);
     }
 
     /// <summary>
