@@ -25,18 +25,18 @@ public class GooglePlusPlugin : Singleton<GooglePlusPlugin>
 	{
 		AndroidJNI.AttachCurrentThread();
 		AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		mGoogleAnalyticsObject = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
-		mGoogleAnalyticsObject.Call("_GoogleInit", gameObjectName);
+		mCurrentActivity = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
+		mCurrentActivity.Call("_GoogleInit", gameObjectName);
 	}
 
 	/// <summary>
 	/// Static but set only in InitPlugin, so Share, Auth and the friend or player requests must not
 	/// run before Start.
 	/// </summary>
-	static AndroidJavaObject mGoogleAnalyticsObject = null;
+	static AndroidJavaObject mCurrentActivity = null;
 	public static void Share (string prefix, string url)
 	{
-		mGoogleAnalyticsObject.Call("_GooglePlusShare", prefix, url);
+		mCurrentActivity.Call("_GooglePlusShare", prefix, url);
 	}
 
 	private static Action<string> _authCallback;
@@ -49,14 +49,14 @@ public class GooglePlusPlugin : Singleton<GooglePlusPlugin>
 	{
 		_authCallback = callback;
 		_getFriendsCallback = getFriendsCallback;
-		mGoogleAnalyticsObject.Call("_GooglePlusAuth");
+		mCurrentActivity.Call("_GooglePlusAuth");
 	}
 
 
 	public static void GetFriendsIDs(Action<string[]> callback)
 	{
 		_getFriendsCallback = callback;
-		mGoogleAnalyticsObject.Call("_GooglePlusGetFriends");
+		mCurrentActivity.Call("_GooglePlusGetFriends");
 	}
 	
 	/// <summary>
@@ -100,7 +100,7 @@ public class GooglePlusPlugin : Singleton<GooglePlusPlugin>
 	public static void GetPlayersIDs(Action<string[]> callback)
 	{
 		_getPlayersCallback = callback;
-		mGoogleAnalyticsObject.Call("_GoogleGamesGetPlayers");
+		mCurrentActivity.Call("_GoogleGamesGetPlayers");
 	}
 	
 	private static Action<string[]> _getPlayersCallback;
