@@ -15,14 +15,14 @@ public class StringUtil
       string ending;
       // Last decimal digit from the string form; for negatives the minus sign sits before it, so
       // the digit is still read correctly.
-      int i = int.Parse(num.ToString().Substring(num.ToString().Length - 1, 1));
+      int lastDigit = int.Parse(num.ToString().Substring(num.ToString().Length - 1, 1));
       // Abs keeps the teens check working for negative numbers.
       int lastTwo = Math.Abs(num % 100);
-      if (i == 1 && lastTwo != 11)
+      if (lastDigit == 1 && lastTwo != 11)
       {
           ending = nominative;
       }
-      else if (((i > 4) && (i < 10)) || ((lastTwo > 10) && (lastTwo < 15))  || (i == 0))
+      else if (((lastDigit > 4) && (lastDigit < 10)) || ((lastTwo > 10) && (lastTwo < 15))  || (lastDigit == 0))
       {
           ending = genitive;
       }
