@@ -33,7 +33,7 @@ public class LoadingPanel : MonoBehaviour
 			1f);
 		// Progress runs from 0 to 1 over one second and is pushed into SetProgress each step.
 		iTween.ValueTo(gameObject, 
-			iTween.Hash("from", (int)0, "to", (int)1, "time", 1f, "onupdate", "SetProgress", "onupdatetarget", gameObject));
+			iTween.Hash("from", 0, "to", 1, "time", 1f, "onupdate", "SetProgress", "onupdatetarget", gameObject));
 	}
 
 	private void Update()
