@@ -50,12 +50,9 @@ public class AmuletItem : MonoBehaviour
 
 	void Update ()
 	{ 
-		float coef = Singleton<AmuletManager>.Instance.GetAmuletTimeCoef (Type);
-
-
 		// Only the colour icon is filled; the greyscale copy behind it shows through as time runs
 		// out.
-		this.Icon1.fillAmount = coef;
+		this.Icon1.fillAmount = Singleton<AmuletManager>.Instance.GetAmuletTimeCoef (Type);
 	}
 
 	void OnEnable ()

@@ -35,9 +35,7 @@ public class CartoonsPage : MainPageBase
 			Hashtable data = Utils.MiniJSON.jsonDecode(www.text) as Hashtable;
 			// An error value of "1" in the server response ends loading with no message shown and
 			// no buttons built.
-			string error = data["error"].ToString();
-			
-			if(error == "1")
+			if(data["error"].ToString() == "1")
 			{
 				yield break;
 			}

@@ -488,7 +488,6 @@ public class CurrentUser
 	System.Globalization.CultureInfo ciCurr = System.Globalization.CultureInfo.CurrentCulture;
 	// First four-day week with weeks starting Monday, so for example 1 January 2021, a Friday,
 	// falls in week 53.
-	int weekNum = ciCurr.Calendar.GetWeekOfYear (dtPassed, System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-	return weekNum;
+	return ciCurr.Calendar.GetWeekOfYear (dtPassed, System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
     }
 }

@@ -13,9 +13,7 @@ public class MissionItem : MonoBehaviour
 		NameLabel.text = missionData.Name;
 		DescriptionLabel.text = AppSettings.Language == SystemLanguage.Russian ? missionData.DescriptionRU : missionData.DescriptionEN;
 		// AwardValue must be an integer string or int.Parse throws.
-		int awardValue = int.Parse(missionData.AwardValue);
-		
-		if(awardValue >= 1000)
+		if(int.Parse(missionData.AwardValue) >= 1000)
 		{
 			// Drops the last three digits as text, e.g. "2500" becomes "2K" and "15000" becomes
 			// "15K", rounding down.

@@ -55,8 +55,7 @@ public class MissionsPage : MainPageBase
 		{
 			for(int i = 0; i < _missionItems.Count; i++)
 			{
-				MissionItem mi = _missionItems[i];
-				mi.SetMissionData(_missions[i]);
+				_missionItems[i].SetMissionData(_missions[i]);
 			}
 		}
 	}

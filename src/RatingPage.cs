@@ -218,10 +218,8 @@ public class RatingPage : MainPageBase
 		{
 			var data = (Hashtable) Utils.MiniJSON.jsonDecode(www.text);
 
-			var error = data["error"].ToString();
-
 			// The server reports failure with error "1" and puts the message text in response.
-			if (error == "1")
+			if (data["error"].ToString() == "1")
 			{
 					MainController.Instance.ShowError(data["response"].ToString());
 

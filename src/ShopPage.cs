@@ -124,9 +124,8 @@ public class ShopPage : MainPageBase
 		print("BuyMagnet " + level);
 
 		int cost = AmuletManager.GetAmuletLevelCost(level + 1);
-		bool buyResult = CurrentUser.GetCrystalsForPurchase(cost);
 
-		if (buyResult)
+		if (CurrentUser.GetCrystalsForPurchase(cost))
 		{
 			CurrentUser.MagnetLevel++;
 			UpdateInfo();
@@ -142,8 +141,7 @@ public class ShopPage : MainPageBase
 
 		print("BuyX2 " + level);
 		int cost = AmuletManager.GetAmuletLevelCost(level + 1);
-		bool buyResult = CurrentUser.GetCrystalsForPurchase(cost);
-		if (buyResult)
+		if (CurrentUser.GetCrystalsForPurchase(cost))
 		{
 			CurrentUser.X2Level++;
 			UpdateInfo();
@@ -159,8 +157,7 @@ public class ShopPage : MainPageBase
 
 		print("BuyInvincibility " + level);
 		int cost = AmuletManager.GetAmuletLevelCost(level + 1);
-		bool buyResult = CurrentUser.GetCrystalsForPurchase(cost);
-		if (buyResult)
+		if (CurrentUser.GetCrystalsForPurchase(cost))
 		{
 			// Unlike the other two buy methods, this one broadcasts before the level is raised, so
 			// listeners see the old InvincibilityLevel.
