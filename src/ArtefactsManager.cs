@@ -34,7 +34,7 @@ public class ArtefactsManager : Singleton<ArtefactsManager>
 
 	// Every type not collected yet is available.
 	for (int i = 0; i < _artefactTypes.Length; i++) {
-	    string artefactType = (string)_artefactTypes [i].ToString ();
+	    string artefactType = _artefactTypes [i].ToString ();
 	    if (_collectedArtefacts.IndexOf (artefactType) == -1) {
 		_availableArtefacts.Add (artefactType);
 	    }
