@@ -39,7 +39,7 @@ public class PPlatformController : Singleton<PPlatformController> {
 
     //Поскольку равномерная загрузка платформ не разрабатывалась, а просто прикручена
     //Приходится подставлять эту булево переменну, чтобы платформы не грузились когда у нас платформа с таймером
-    private bool _IsTransitionPlatfrom;
+    private bool _isTransitionPlatform;
 
     void Awake() {
         CurrentGame.CurrentLocationType = StartLocation;
@@ -162,8 +162,8 @@ public class PPlatformController : Singleton<PPlatformController> {
         _isMoving = true;
     }
 
-    private PPlatform CreateSafePlatform(string platfromName) {
-        GameObject go = new GameObject(platfromName);
+    private PPlatform CreateSafePlatform(string platformName) {
+        GameObject go = new GameObject(platformName);
         go.tag = Tags.SafePlatform;
         go.SetActive(false);
         go.CreateBoxCollider(new Vector3(0, 3, 28), new Vector3(10, 8, 2), true);
@@ -226,7 +226,7 @@ public class PPlatformController : Singleton<PPlatformController> {
         }
         _availablePlatforms.Clear();
         _disabledPlatforms.Clear();
-        _IsTransitionPlatfrom = false;
+        _isTransitionPlatform = false;
 
         _currLocationType = _locationTypes[Array.IndexOf(_locationTypes, StartLocation)];
 
@@ -260,7 +260,7 @@ public class PPlatformController : Singleton<PPlatformController> {
         if (_isMoving) {
             _distance += MoveSpeed * Time.deltaTime;
 
-            if (_IsTransitionPlatfrom)
+            if (_isTransitionPlatform)
                 return;
 
             if (_distance > AppSettings.CutSceneDistancies[0] && _currLevelIndex < 2) {
@@ -307,7 +307,7 @@ public class PPlatformController : Singleton<PPlatformController> {
             }
 
             if(platform.tag == "TransitionPlatform") {
-                _IsTransitionPlatfrom = false;
+                _isTransitionPlatform = false;
             }
 
             if (platform.tag == Tags.SafePlatform) {
@@ -324,7 +324,7 @@ public class PPlatformController : Singleton<PPlatformController> {
                 PPlatform availablePlatform;
                 //Отбивочны платформи которые создают два переключения. Предыдущая уходит из памяти, новый уровень загружается равномерно
                 if (_currLevel.TransitionPlatforms.Count > 0) {
-                    _IsTransitionPlatfrom = true;
+                    _isTransitionPlatform = true;
                     availablePlatform = _currLevel.TransitionPlatforms[UnityEngine.Random.Range(0, _currLevel.TransitionPlatforms.Count)];
                 }
                 else {
