@@ -20,7 +20,7 @@ public class PSegment : MonoBehaviour {
         _transforms = new Dictionary<PLocationType, GameObject>();
         CreateObstacleIfNeeded();
         _started = true;
-        GetPollSegment();
+        GetPoolSegment();
     }
 
     private void CreateObstacleIfNeeded() {
@@ -78,11 +78,11 @@ public class PSegment : MonoBehaviour {
 
     private void OnEnable() {
         if (_started) {
-            GetPollSegment();
+            GetPoolSegment();
         }
     }
 
-    private void GetPollSegment() {
+    private void GetPoolSegment() {
         _go = Singleton<PLevelBuilder>.Instance.GetSegmentFromPool(Type);
         _go.SetActive(true);
         _go.transform.parent = transform;
