@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour
 
     private float _lastDownTime;
 
-    private bool _isCrawing;
+    private bool _isCrawling;
     private bool _isJumping;
 
     private Vector3 _targetPosition;
@@ -492,14 +492,14 @@ public class PlayerController : MonoBehaviour
             }
         }
 
-        if (_isCrawing)
+        if (_isCrawling)
         {
             var currentState = JockeyAnimator.GetCurrentAnimatorStateInfo(0);
             // The crouch ends after the length of whatever layer-0 state is current, not a fixed
             // time, and the top collider comes back only then.
             if (Time.time - _lastDownTime >= currentState.length)
             {
-                _isCrawing = false;
+                _isCrawling = false;
                 TopCollider.collider.enabled = true;
             }
         }
@@ -670,7 +670,7 @@ public class PlayerController : MonoBehaviour
         TopCollider.collider.enabled = false;
 
         _lastDownTime = Time.time;
-        _isCrawing = true;
+        _isCrawling = true;
         Messenger.Broadcast(PlayerActions.Crouch);
 
         iTween.StopByName("cameraHeight");
@@ -714,7 +714,7 @@ public class PlayerController : MonoBehaviour
         iTween.MoveTo(gameObject, iTween.Hash("y", -2f, "time", 1.5f, "islocal", true));
     }
 
-    private IEnumerator DrawningPlayer()
+    private IEnumerator DrowningPlayer()
     {
         DrawnParticles.SetActive(true);
         yield return new WaitForSeconds(1.5f);
@@ -926,7 +926,7 @@ public class PlayerController : MonoBehaviour
                 break;
             case ("drown"):
                 Singleton<SoundController>.Instance.PlaySound(Singleton<SoundController>.Instance.CharacterSounds.FellIntoTheWater);
-                StartCoroutine(DrawningPlayer());
+                StartCoroutine(DrowningPlayer());
                 break;
             case ("hit_top_camera"):
                 Bumps.Bump(Bumps.BumpType.Top);
