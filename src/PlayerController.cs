@@ -531,21 +531,21 @@ public class PlayerController : MonoBehaviour
             transform.localPosition = playerHorPos;
 
             // move camera relative to player
-            var _cameraPos = PlayerCamera.localPosition;
-            _cameraPos.x = Mathf.Lerp(_cameraPos.x, transform.position.x, Time.deltaTime * 10f); // Camera X Lerp Time coef
-            PlayerCamera.localPosition = _cameraPos;
+            var cameraPos = PlayerCamera.localPosition;
+            cameraPos.x = Mathf.Lerp(cameraPos.x, transform.position.x, Time.deltaTime * 10f); // Camera X Lerp Time coef
+            PlayerCamera.localPosition = cameraPos;
 
-            // _horZPos is how far the player still is from the target lane, in lanes (lane spacing
+            // laneOffset is how far the player still is from the target lane, in lanes (lane spacing
             // 2). Example: heading to lane 1 (x 2) from x 0 gives 1, and the sine roll is zero at
             // both ends and peaks halfway.
-            float _horZPos = (2f * _trackIndex - transform.localPosition.x) / 2f;
-            _horZPos = Mathf.Clamp(_horZPos, -1f, 1f);
+            float laneOffset = (2f * _trackIndex - transform.localPosition.x) / 2f;
+            laneOffset = Mathf.Clamp(laneOffset, -1f, 1f);
 
             // Camera pitches down 1.5 degrees per unit of world height and rolls up to 2 degrees
             // while changing lanes.
-            Quaternion _targetCamRot = Quaternion.Euler(_playerCamStartRot.x - (transform.position.y * 1.5f),
-                _playerCamStartRot.y, (_playerCamStartRot.z + Mathf.Sin(-_horZPos * Mathf.PI) * 2));
-            PlayerCamera.localRotation = _targetCamRot;
+            Quaternion targetCamRot = Quaternion.Euler(_playerCamStartRot.x - (transform.position.y * 1.5f),
+                _playerCamStartRot.y, (_playerCamStartRot.z + Mathf.Sin(-laneOffset * Mathf.PI) * 2));
+            PlayerCamera.localRotation = targetCamRot;
         }
     }
 
