@@ -475,8 +475,8 @@ public class PLevelBuilder : Singleton<PLevelBuilder>
 		var locationTypes = Enum.GetValues(typeof(PLocationType));
 		var segmentTypes = Enum.GetValues(typeof(PSegmentType));
 		for (var j = 0; j < locationTypes.Length; j++) {
-			var pos = (PLocationType)locationTypes.GetValue(j);
-			var poolSegments = this.GetPoolSegments(pos);
+			var locationType = (PLocationType)locationTypes.GetValue(j);
+			var poolSegments = this.GetPoolSegments(locationType);
 			if (poolSegments == null) continue; // no pool for this location (Bonus)
 			for (var i = 0; i < segmentTypes.Length; i++) {
 				var pst = (PSegmentType)segmentTypes.GetValue(i);
@@ -484,7 +484,7 @@ public class PLevelBuilder : Singleton<PLevelBuilder>
 				for (var k = 0; k < this.SegmentsPoolSize; k++) {
 					// Each pooled copy picks its own random variant, so a pool can hold a mix of
 					// prefabs of the same type.
-					var prefab = this.GetRandomSegmentPrefabByType(pos, pst);
+					var prefab = this.GetRandomSegmentPrefabByType(locationType, pst);
 					if (prefab == null) {
 						continue;
 					}
@@ -654,14 +654,14 @@ public class PLevelBuilder : Singleton<PLevelBuilder>
 		var obstacleTypes = Enum.GetValues(typeof(PObstacleType));
 
 		for (var j = 0; j < locationTypes.Length; j++) {
-			var pos = (PLocationType)locationTypes.GetValue(j);
-			var poolSegments = this.GetObstaclesPool(pos);
-			if (poolSegments == null) continue; // no pool for this location (Bonus)
+			var locationType = (PLocationType)locationTypes.GetValue(j);
+			var obstaclesPool = this.GetObstaclesPool(locationType);
+			if (obstaclesPool == null) continue; // no pool for this location (Bonus)
 			for (var i = 0; i < obstacleTypes.Length; i++) {
-				var pst = (PObstacleType)obstacleTypes.GetValue(i);
-				poolSegments[pst] = new List<GameObject>();
+				var obstacleType = (PObstacleType)obstacleTypes.GetValue(i);
+				obstaclesPool[obstacleType] = new List<GameObject>();
 				for (var k = 0; k < this.ObtaclesPoolSize; k++) {
-					var prefab = this.GetRandomObstaclePrefabByType(pos, pst);
+					var prefab = this.GetRandomObstaclePrefabByType(locationType, obstacleType);
 					if (prefab == null) {
 						continue;
 					}
@@ -669,7 +669,7 @@ public class PLevelBuilder : Singleton<PLevelBuilder>
 					var go = ((Transform)Instantiate(prefab)).gameObject;
 					go.SetActive(false);
 					go.transform.parent = this._poolObjectsContainer;
-					poolSegments[pst].Add(go);
+					obstaclesPool[obstacleType].Add(go);
 				}
 			}
 		}
