@@ -92,9 +92,9 @@ public class SoundController : Singleton<SoundController>
         AudioListener.volume = CurrentUser.IsSound ? 1 : 0;
     }
 
-    void OnGameStateChanged(PGameController.GameState arg1)
+    void OnGameStateChanged(PGameController.GameState gameState)
     {
-        switch (arg1)
+        switch (gameState)
         {
             case PGameController.GameState.Prepare:
             case PGameController.GameState.Run:
@@ -117,7 +117,7 @@ public class SoundController : Singleton<SoundController>
 
         // Only Run schedules ambient animal sounds, first after AnimalFxPlayRate seconds then at
         // that interval; every other state stops them.
-        if (arg1 == PGameController.GameState.Run)
+        if (gameState == PGameController.GameState.Run)
         {
             // Entering Run twice without another state in between would schedule a second
             // repeating call.
