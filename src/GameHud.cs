@@ -92,16 +92,16 @@ public class GameHud : MonoBehaviour
         if (_activeAmuletTypes.IndexOf(amuletType) == -1)
         {
             // add new icon
-            AmuletItem go = GetAmuletItem();
-            go.gameObject.SetActive(true);
+            AmuletItem amuletItem = GetAmuletItem();
+            amuletItem.gameObject.SetActive(true);
 
-            go.Type = amuletType;
+            amuletItem.Type = amuletType;
 
             // The newest icon goes to the top, index 0. It starts in the spot for index -1, one
             // slot above, then eases down.
             _activeAmuletTypes.Insert(0, amuletType);
-            _activeAmuletGameObjects.Insert(0, go.gameObject);
-            go.transform.localPosition = GetAmuletPosition(-1);
+            _activeAmuletGameObjects.Insert(0, amuletItem.gameObject);
+            amuletItem.transform.localPosition = GetAmuletPosition(-1);
         }
     }
 
