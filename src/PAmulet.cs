@@ -55,8 +55,7 @@ public class PAmulet : PItem
 				AmuletType.Magnet,
 				AmuletType.Score2X
 			};
-			var r = UnityEngine.Random.Range(0, vals.Length);
-			AmuletType = vals[r];
+			AmuletType = vals[UnityEngine.Random.Range(0, vals.Length)];
 		}
 		if (!_started) {
 			return;

@@ -408,8 +408,7 @@ public class PLevelBuilder : Singleton<PLevelBuilder>
 	/// list throws.
 	/// </summary>
 	private static Transform GetRandomTransform (List<Transform> array) {
-		var index = Random.Range(0, array.Count);
-		return array[index];
+		return array[Random.Range(0, array.Count)];
 	}
 
 	#region Crystals

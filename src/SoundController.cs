@@ -213,7 +213,6 @@ public class SoundController : Singleton<SoundController>
 
     static AudioClip GetRandomClipFromArray(AudioClip[] clipsArray)
     {
-        var randIndex = Random.Range(0, clipsArray.Length);
-        return clipsArray[randIndex];
+        return clipsArray[Random.Range(0, clipsArray.Length)];
     }
 }
