@@ -33,8 +33,7 @@ public class LuciPrefab : MonoBehaviour {
         // The first SphereCollider found in children is taken as the tail.
         _tailCollider = transform.GetComponentInChildren<SphereCollider>();
         if (_tailCollider != null) {
-            var triggerObject = _tailCollider.gameObject.AddComponent<TriggerObject>();
-            triggerObject.OnTriggerEvent += OnTailTrigger;
+            _tailCollider.gameObject.AddComponent<TriggerObject>().OnTriggerEvent += OnTailTrigger;
         } else {
             Debug.LogError(name + ": _tailCollider не найден.");
         }

@@ -41,8 +41,7 @@ public class OviPrefab : MonoBehaviour {
         var child = transform.FindChild("left_egg");
         LeftEgg = child != null ? child.gameObject : null;
         if (LeftEgg != null) {
-            var triggerObject = LeftEgg.AddComponent<TriggerObject>();
-            triggerObject.OnTriggerEvent += OnTriggerEvent;
+            LeftEgg.AddComponent<TriggerObject>().OnTriggerEvent += OnTriggerEvent;
         } else {
             Debug.LogException(new Exception(name + ": LeftEgg не найден."));
         }
@@ -50,8 +49,7 @@ public class OviPrefab : MonoBehaviour {
         child = transform.FindChild("right_egg");
         RightEgg = child != null ? child.gameObject : null;
         if (RightEgg != null) {
-            var triggerObject = RightEgg.AddComponent<TriggerObject>();
-            triggerObject.OnTriggerEvent += OnTriggerEvent;
+            RightEgg.AddComponent<TriggerObject>().OnTriggerEvent += OnTriggerEvent;
         } else {
             Debug.LogException(new Exception(name + ": RightEgg не найден."));
         }

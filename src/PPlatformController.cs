@@ -177,13 +177,10 @@ public class PPlatformController : Singleton<PPlatformController> {
             GameObject segment = new GameObject("segment_" + i);
             segment.transform.parent = segments.transform;
             segment.transform.localPosition = new Vector3(0, 0, PSegment.SegmentLength * i);
-            var s = segment.AddComponent<PSegment>();
-            s.Type = PSegmentType.Simple;
+            segment.AddComponent<PSegment>().Type = PSegmentType.Simple;
         }
 
-        var platform = go.AddComponent<PPlatform>();
-
-        return platform;
+        return go.AddComponent<PPlatform>();
     }
 
     //При наступлении дистанции запускаем видео и следим чтобы платформа не перестала панятся

@@ -24,8 +24,7 @@ public class VicoPrefab : MonoBehaviour {
 
         _jawsCollider = transform.GetComponentInChildren<SphereCollider>();
         if (_jawsCollider != null) {
-            var triggerObject = _jawsCollider.gameObject.AddComponent<TriggerObject>();
-            triggerObject.OnTriggerEvent += OnJawsTrigger;
+            _jawsCollider.gameObject.AddComponent<TriggerObject>().OnTriggerEvent += OnJawsTrigger;
         } else {
             Debug.LogError(name + ": _jawsCollider не найден.");
         }
