@@ -22,8 +22,7 @@ public class AchievementPanel : MonoBehaviour
 	/// </summary>
 	private void OnAchievementUnlocked(MissionData data)
 	{
-		string m = Application.systemLanguage == SystemLanguage.Russian ? data.DescriptionRU : data.DescriptionEN;
-		_messages.Add(m);
+		_messages.Add(Application.systemLanguage == SystemLanguage.Russian ? data.DescriptionRU : data.DescriptionEN);
 		if (!_coroutineRunning)
 		{
 			// Only the first queued message is shown here; later ones wait until the running

@@ -114,8 +114,7 @@ public class GameHud : MonoBehaviour
             // Both lists are kept index-aligned, so the same index is removed from each.
             _activeAmuletTypes.RemoveAt(index);
 
-            GameObject go = _activeAmuletGameObjects[index];
-            go.SetActive(false);
+            _activeAmuletGameObjects[index].SetActive(false);
             _activeAmuletGameObjects.RemoveAt(index);
         }
     }

@@ -113,8 +113,7 @@ public class PObstacle : MonoBehaviour {
             return;
 
         foreach (var pair in _transforms) {
-            bool isActive = pair.Key == CurrentGame.CurrentLocationType;
-            pair.Value.SetActive(isActive);
+            pair.Value.SetActive(pair.Key == CurrentGame.CurrentLocationType);
         }
     }
 

@@ -34,8 +34,7 @@ public class PPlatform : MonoBehaviour {
         }
 
         for (int i = 0; i < _segments.Length; i++) {
-            var segment = _segments[i];
-            segment.gameObject.SetActive(true);
+            _segments[i].gameObject.SetActive(true);
         }
     }
 

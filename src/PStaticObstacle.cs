@@ -98,8 +98,7 @@ public class PStaticObstacle : MonoBehaviour {
                 Gizmos.color = _redColor;
                 break;
         }
-        BoxCollider[] cols = gameObject.GetComponents<BoxCollider>();
-        foreach (var col in cols) {
+        foreach (var col in gameObject.GetComponents<BoxCollider>()) {
             Gizmos.DrawCube(col.center, col.size);
         }
     }

@@ -186,8 +186,7 @@ public class PlayerController : MonoBehaviour
             // Curve values are scaled by two cells of height and curve times by JumpsDistance.
             // With CellSize 1.5 and the default curve the peak point is 3 units up at z = 2.5,
             // relative to the start position.
-            Vector3 point = new Vector3(0f, keyframe.value * 2f * PlayerCellSettings.CellSize, keyframe.time * JumpsDistance) + startPos;
-            _jumpPoints[i] = point;
+            _jumpPoints[i] = new Vector3(0f, keyframe.value * 2f * PlayerCellSettings.CellSize, keyframe.time * JumpsDistance) + startPos;
         }
 
         Messenger.AddListener<AmuletType>("GameGotAmulet", OnGotAmulet);
@@ -306,8 +305,7 @@ public class PlayerController : MonoBehaviour
 
     private void RotateBody(float value)
     {
-        Quaternion target = Quaternion.Euler(0, Mathf.Sin(value * Mathf.PI) * DodgeAngle, 0);
-        transform.localRotation = target;
+        transform.localRotation = Quaternion.Euler(0, Mathf.Sin(value * Mathf.PI) * DodgeAngle, 0);
     }
 
     private void MoveLeft()
