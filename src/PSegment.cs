@@ -100,6 +100,6 @@ public class PSegment : MonoBehaviour {
             return;
 
         Gizmos.color = _borderColor;
-        Gizmos.DrawWireCube(transform.position + new Vector3(0, 1.5f, 7), new Vector3(5, 3, 14));
+        Gizmos.DrawWireCube(transform.position + new Vector3(0, 1.5f, 7), new Vector3(5, 3, SegmentLength));
     }
 }
