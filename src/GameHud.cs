@@ -18,7 +18,7 @@ public class GameHud : MonoBehaviour
     public AmuletItem[] AmuletItems;
 
     /// <summary>
-    /// Filled by nothing shown here.
+    /// Filled by nothing.
     /// </summary>
     readonly Dictionary<AmuletType, GameObject> _amuletIcons = new Dictionary<AmuletType, GameObject>();
     AmuletType[] _amuletTypes = new AmuletType[] { AmuletType.Keeper, AmuletType.Invincibility, AmuletType.Score2X, AmuletType.Magnet };

@@ -68,8 +68,7 @@ public class SoundController : Singleton<SoundController>
     public float AnimalFxPlayRate = 5f;
 
     /// <summary>
-    /// Listeners are added here but no removal is shown, so the messages keep targeting this
-    /// object.
+    /// Listeners are added here and never removed, so the messages keep targeting this object.
     /// </summary>
     void Awake()
     {

@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Trispike : DinoObstacle
 {
-	/// <summary>
-	/// Not read in the code shown here.
-	/// </summary>
 	public static float MoveLength = 50f; // Расстояние, на которое можно смещать модель по координате z
 
 	public enum States
