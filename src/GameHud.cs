@@ -18,7 +18,7 @@ public class GameHud : MonoBehaviour
     public AmuletItem[] AmuletItems;
 
     /// <summary>
-    /// Filled by nothing shown here.
+    /// Filled by nothing.
     /// </summary>
     readonly Dictionary<AmuletType, GameObject> _amuletIcons = new Dictionary<AmuletType, GameObject>();
     AmuletType[] _amuletTypes = new AmuletType[] { AmuletType.Keeper, AmuletType.Invincibility, AmuletType.Score2X, AmuletType.Magnet };
@@ -92,16 +92,16 @@ public class GameHud : MonoBehaviour
         if (_activeAmuletTypes.IndexOf(amuletType) == -1)
         {
             // add new icon
-            AmuletItem go = GetAmuletItem();
-            go.gameObject.SetActive(true);
+            AmuletItem amuletItem = GetAmuletItem();
+            amuletItem.gameObject.SetActive(true);
 
-            go.Type = amuletType;
+            amuletItem.Type = amuletType;
 
             // The newest icon goes to the top, index 0. It starts in the spot for index -1, one
             // slot above, then eases down.
             _activeAmuletTypes.Insert(0, amuletType);
-            _activeAmuletGameObjects.Insert(0, go.gameObject);
-            go.transform.localPosition = GetAmuletPosition(-1);
+            _activeAmuletGameObjects.Insert(0, amuletItem.gameObject);
+            amuletItem.transform.localPosition = GetAmuletPosition(-1);
         }
     }
 
@@ -114,8 +114,7 @@ public class GameHud : MonoBehaviour
             // Both lists are kept index-aligned, so the same index is removed from each.
             _activeAmuletTypes.RemoveAt(index);
 
-            GameObject go = _activeAmuletGameObjects[index];
-            go.SetActive(false);
+            _activeAmuletGameObjects[index].SetActive(false);
             _activeAmuletGameObjects.RemoveAt(index);
         }
     }

@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour
 
     private float _lastDownTime;
 
-    private bool _isCrawing;
+    private bool _isCrawling;
     private bool _isJumping;
 
     private Vector3 _targetPosition;
@@ -186,8 +186,7 @@ public class PlayerController : MonoBehaviour
             // Curve values are scaled by two cells of height and curve times by JumpsDistance.
             // With CellSize 1.5 and the default curve the peak point is 3 units up at z = 2.5,
             // relative to the start position.
-            Vector3 point = new Vector3(0f, keyframe.value * 2f * PlayerCellSettings.CellSize, keyframe.time * JumpsDistance) + startPos;
-            _jumpPoints[i] = point;
+            _jumpPoints[i] = new Vector3(0f, keyframe.value * 2f * PlayerCellSettings.CellSize, keyframe.time * JumpsDistance) + startPos;
         }
 
         Messenger.AddListener<AmuletType>("GameGotAmulet", OnGotAmulet);
@@ -306,8 +305,7 @@ public class PlayerController : MonoBehaviour
 
     private void RotateBody(float value)
     {
-        Quaternion target = Quaternion.Euler(0, Mathf.Sin(value * Mathf.PI) * DodgeAngle, 0);
-        transform.localRotation = target;
+        transform.localRotation = Quaternion.Euler(0, Mathf.Sin(value * Mathf.PI) * DodgeAngle, 0);
     }
 
     private void MoveLeft()
@@ -492,14 +490,14 @@ public class PlayerController : MonoBehaviour
             }
         }
 
-        if (_isCrawing)
+        if (_isCrawling)
         {
             var currentState = JockeyAnimator.GetCurrentAnimatorStateInfo(0);
             // The crouch ends after the length of whatever layer-0 state is current, not a fixed
             // time, and the top collider comes back only then.
             if (Time.time - _lastDownTime >= currentState.length)
             {
-                _isCrawing = false;
+                _isCrawling = false;
                 TopCollider.collider.enabled = true;
             }
         }
@@ -531,21 +529,21 @@ public class PlayerController : MonoBehaviour
             transform.localPosition = playerHorPos;
 
             // move camera relative to player
-            var _cameraPos = PlayerCamera.localPosition;
-            _cameraPos.x = Mathf.Lerp(_cameraPos.x, transform.position.x, Time.deltaTime * 10f); // Camera X Lerp Time coef
-            PlayerCamera.localPosition = _cameraPos;
+            var cameraPos = PlayerCamera.localPosition;
+            cameraPos.x = Mathf.Lerp(cameraPos.x, transform.position.x, Time.deltaTime * 10f); // Camera X Lerp Time coef
+            PlayerCamera.localPosition = cameraPos;
 
-            // _horZPos is how far the player still is from the target lane, in lanes (lane spacing
+            // laneOffset is how far the player still is from the target lane, in lanes (lane spacing
             // 2). Example: heading to lane 1 (x 2) from x 0 gives 1, and the sine roll is zero at
             // both ends and peaks halfway.
-            float _horZPos = (2f * _trackIndex - transform.localPosition.x) / 2f;
-            _horZPos = Mathf.Clamp(_horZPos, -1f, 1f);
+            float laneOffset = (2f * _trackIndex - transform.localPosition.x) / 2f;
+            laneOffset = Mathf.Clamp(laneOffset, -1f, 1f);
 
             // Camera pitches down 1.5 degrees per unit of world height and rolls up to 2 degrees
             // while changing lanes.
-            Quaternion _targetCamRot = Quaternion.Euler(_playerCamStartRot.x - (transform.position.y * 1.5f),
-                _playerCamStartRot.y, (_playerCamStartRot.z + Mathf.Sin(-_horZPos * Mathf.PI) * 2));
-            PlayerCamera.localRotation = _targetCamRot;
+            Quaternion targetCamRot = Quaternion.Euler(_playerCamStartRot.x - (transform.position.y * 1.5f),
+                _playerCamStartRot.y, (_playerCamStartRot.z + Mathf.Sin(-laneOffset * Mathf.PI) * 2));
+            PlayerCamera.localRotation = targetCamRot;
         }
     }
 
@@ -670,7 +668,7 @@ public class PlayerController : MonoBehaviour
         TopCollider.collider.enabled = false;
 
         _lastDownTime = Time.time;
-        _isCrawing = true;
+        _isCrawling = true;
         Messenger.Broadcast(PlayerActions.Crouch);
 
         iTween.StopByName("cameraHeight");
@@ -714,7 +712,7 @@ public class PlayerController : MonoBehaviour
         iTween.MoveTo(gameObject, iTween.Hash("y", -2f, "time", 1.5f, "islocal", true));
     }
 
-    private IEnumerator DrawningPlayer()
+    private IEnumerator DrowningPlayer()
     {
         DrawnParticles.SetActive(true);
         yield return new WaitForSeconds(1.5f);
@@ -926,7 +924,7 @@ public class PlayerController : MonoBehaviour
                 break;
             case ("drown"):
                 Singleton<SoundController>.Instance.PlaySound(Singleton<SoundController>.Instance.CharacterSounds.FellIntoTheWater);
-                StartCoroutine(DrawningPlayer());
+                StartCoroutine(DrowningPlayer());
                 break;
             case ("hit_top_camera"):
                 Bumps.Bump(Bumps.BumpType.Top);

@@ -68,8 +68,7 @@ public class SoundController : Singleton<SoundController>
     public float AnimalFxPlayRate = 5f;
 
     /// <summary>
-    /// Listeners are added here but no removal is shown, so the messages keep targeting this
-    /// object.
+    /// Listeners are added here and never removed, so the messages keep targeting this object.
     /// </summary>
     void Awake()
     {
@@ -92,9 +91,9 @@ public class SoundController : Singleton<SoundController>
         AudioListener.volume = CurrentUser.IsSound ? 1 : 0;
     }
 
-    void OnGameStateChanged(PGameController.GameState arg1)
+    void OnGameStateChanged(PGameController.GameState gameState)
     {
-        switch (arg1)
+        switch (gameState)
         {
             case PGameController.GameState.Prepare:
             case PGameController.GameState.Run:
@@ -117,7 +116,7 @@ public class SoundController : Singleton<SoundController>
 
         // Only Run schedules ambient animal sounds, first after AnimalFxPlayRate seconds then at
         // that interval; every other state stops them.
-        if (arg1 == PGameController.GameState.Run)
+        if (gameState == PGameController.GameState.Run)
         {
             // Entering Run twice without another state in between would schedule a second
             // repeating call.
@@ -213,7 +212,6 @@ public class SoundController : Singleton<SoundController>
 
     static AudioClip GetRandomClipFromArray(AudioClip[] clipsArray)
     {
-        var randIndex = Random.Range(0, clipsArray.Length);
-        return clipsArray[randIndex];
+        return clipsArray[Random.Range(0, clipsArray.Length)];
     }
 }
